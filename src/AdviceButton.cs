@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AdviceButton : MonoBehaviour {
+    /// <summary>
+    /// Only forwards the tap to AdvicePlugin.
+    /// </summary>
+    public void onClick()
+    {
+        AdvicePlugin.advice();
+    }
+}

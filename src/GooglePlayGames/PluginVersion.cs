@@ -1,0 +1,20 @@
+namespace GooglePlayGames
+{
+    public class PluginVersion
+    {
+        public const string VersionKeyCPP = "00911";
+
+        public const string VersionKeyU5 = "00915";
+
+        public const int VersionInt = 2336;
+
+        public const string VersionString = "0.9.20";
+
+        /// <summary>
+        /// VersionString without dots, zero-padded: 0.9.20 becomes 00920.
+        /// </summary>
+        public const string VersionKey = "00920";
+
+        public const int MinGmsCoreVersionCode = 0;
+    }
+}

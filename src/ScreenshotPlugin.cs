@@ -1,0 +1,20 @@
+using UnityEngine;
+using System;
+
+public class ScreenshotPlugin : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+		if (Input.GetKeyDown(KeyCode.J)) {
+
+			Debug.Log("Screenshot");
+
+			// Colons in the name are not valid on every file system.
+			String now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
+			
+			Application.CaptureScreenshot(now + ".png");
+		}
+	}
+}
