@@ -28,4 +28,30 @@ public class ChargerGeneral : MonoBehaviour {
 		obj.transform.SetParent(pa);
 		ar.Add(obj);
 	}
+
+	/// <summary>
+	/// Waits until the bullet is inactive, checking again every 0.3 s, then hands it back to the
+	/// pool.
+	/// </summary>
+	public IEnumerator restoreEnemyBullet(GameObject obj, float time, ArrayList ar, Transform pa)
+	{
+		yield return new WaitForSeconds(time > 0 ? time : 0);
+		if (obj.activeSelf == false) {
+			restoreBullet(obj, time, ar, pa);
+		} else {
+			StartCoroutine(restoreEnemyBullet(obj, 0.3f, ar, pa));
+		}
+	}
+
+	/// <summary>
+	/// After the explosion has played it goes back under the enemy it came from as the last child,
+	/// where the enemy's OnEnable looks it up again.
+	/// </summary>
+	public IEnumerator restoreExplosion(GameObject explosion, float time, Transform owner)
+	{
+		yield return new WaitForSeconds(time > 0 ? time : 0);
+		explosion.GetComponent<ParticleSystem>().Stop();
+		explosion.transform.SetParent(owner);
+		explosion.transform.localPosition = Vector3.zero;
+	}
 }

@@ -26,10 +26,10 @@ public class GiftButton : MonoBehaviour {
     /// gift.
     /// </summary>
     public void onClick(){
+		PlayerPrefs.SetInt ("GIFT_OPTION", 0);
 		giftPanel.SetActive (true);
 		PlayerPrefs.SetInt ("WAITING_TIME", upgradeTime);
 		refreshGiftButton ();
-		PlayerPrefs.SetInt ("GIFT_OPTION", 0);
 		FlurryPlugin.logEvent ("Gift Button");
 	}
 
