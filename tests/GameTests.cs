@@ -8,11 +8,6 @@ using Xunit;
 /// </summary>
 public class GameTests : Play {
 
-	static GameObject activeBoss(){
-		return find("UsingEnemies").transform.Cast<Transform>().Select(child => child.gameObject)
-			.FirstOrDefault(child => child.activeSelf && child.GetComponent<Boss1>() != null);
-	}
-
 	static int activeMinions(){
 		return find("UsingEnemies").transform.Cast<Transform>().Count(child => child.gameObject.activeSelf
 			&& (child.GetComponent<Minion1>() != null || child.GetComponent<Minion2>() != null || child.GetComponent<Minion3>() != null));
@@ -54,13 +49,27 @@ public class GameTests : Play {
 		Assert.True(within(1, () => count("Attack1") == 0));
 	}
 
+	static bool flying(string name){
+		return Host.objects().Any(obj => obj.name == name && obj.activeInHierarchy);
+	}
+
 	[Fact]
 	public void minionsComeDownFireAndDieIntoCoins(){
 		beginHolding(540, 400);
-		untouchable();
 		Assert.True(within(5, () => activeMinions() > 0));
-		Assert.True(within(5, () => find("EnemyBullets").transform.Cast<Transform>().Any(bullet => bullet.gameObject.activeSelf)));
-		Assert.True(within(15, () => count("coin") > 0));
+		Assert.True(within(10, () => flying("LiveBarBlack")));
+		Assert.True(within(10, () => count("coin") > 0));
+		Assert.True(within(10, () => find("EnemyBullets").transform.Cast<Transform>()
+			.Any(bullet => bullet.gameObject.activeSelf && bullet.GetComponent<BulletGeneral>() != null)));
+		// Once the waves end, every bullet, minion and explosion is back in its place.
+		Assert.True(within(60, () => find("GameOverPanel") != null));
+		wait(20);
+		Assert.Equal(40, find("MinionCharger1").GetComponent<MinionCharger1>().minionCharger1.Count);
+		Assert.Equal(40, find("MinionCharger2").GetComponent<MinionCharger2>().minionCharger2.Count);
+		Assert.Equal(40, find("MinionCharger3").GetComponent<MinionCharger3>().minionCharger3.Count);
+		Assert.Equal(0, find("UsingEnemies").transform.childCount);
+		Assert.All(find("Minions").transform.Cast<Transform>(), minion => Assert.Equal(3, minion.childCount));
+		Assert.DoesNotContain("Exception", printed);
 	}
 
 	[Fact]
@@ -72,12 +81,15 @@ public class GameTests : Play {
 		Assert.True(within(40, () => activeBoss() != null));
 		Assert.InRange(Time.time - begun, 30, 33);
 		GameObject boss = activeBoss();
+		Assert.True(within(10, () => flying("BossBullet(Clone)") && flying("AimedBossBullet(Clone)")));
 		Assert.True(within(30, () => !boss.activeSelf));
 		Assert.Equal(1, pref("BOSS_BE_KILLED"));
 		Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);
 		Assert.True(within(1, () => count("coin") >= 13));
 		Assert.Equal(Time.time, Camera.main.GetComponent<Game>().lastBossTime, 1);
 		Assert.True(within(5, () => activeMinions() > 0));
+		Assert.True(within(1, () => boss.transform.childCount == 3));
+		Assert.DoesNotContain("Exception", printed);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Soomla.Store;
 using GooglePlayGames;
 using UnityEngine;
@@ -110,6 +111,11 @@ public abstract class Play : IDisposable {
 		touch(x, y);
 		release();
 		touch(x, y);
+	}
+
+	protected static GameObject activeBoss(){
+		return find("UsingEnemies").transform.Cast<Transform>().Select(child => child.gameObject)
+			.FirstOrDefault(child => child.activeSelf && child.GetComponent<Boss1>() != null);
 	}
 
 	/// <summary>Nothing can hit the planes, so a run lasts as long as a test needs.</summary>
