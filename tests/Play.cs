@@ -33,6 +33,9 @@ public abstract class Play : IDisposable {
 	public void Dispose(){
 		Console.SetOut(console);
 		Environment.SetEnvironmentVariable("LANG", null);
+		if (Directory.Exists(folder)) {
+			Directory.Delete(folder, true);
+		}
 	}
 
 	/// <summary>What the game and its services printed so far.</summary>
