@@ -15,7 +15,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Scheduler.AddInvoke(this, methodName, time, Math.Max(0f, repeatRate));
 
-        public void CancelInvoke() => Scheduler.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Scheduler.CancelInvoke(this, methodName);
 
         /// <summary>Runs the body at once up to its first yield, then on later frames.</summary>
