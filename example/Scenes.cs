@@ -359,8 +359,8 @@ public static class Scenes {
 		Text milesText = label("CurrentMilesText", canvas, "0");
 		milesText.gameObject.AddComponent<CurrentMilesText>();
 		gameData.currentMiles = milesText;
-		GameObject tip1 = label("TipPanel1", canvas, "Touch to start").gameObject;
-		GameObject tip2 = label("TipPanel2", canvas, "Drag to move, lift to use the skill").gameObject;
+		GameObject tip1 = label("TipPanel1", canvas, "Touch to start", true).gameObject;
+		GameObject tip2 = label("TipPanel2", canvas, "Drag to move, lift to use the skill", true).gameObject;
 		tip1.SetActive(false);
 		tip2.SetActive(false);
 		GameObject whiteFlash = art("WhiteFlash", null);
@@ -371,16 +371,16 @@ public static class Scenes {
 		GameObject skillAttack = make("SkillAttack", null);
 
 		GameObject loadingPanel = make("LoadingPanel", canvas, 0, 0, null, false);
-		label("LoadingLabel", loadingPanel, "Loading...");
+		label("LoadingLabel", loadingPanel, "Loading...", true);
 		GameObject gameOverPanel = make("GameOverPanel", canvas, 0, 0, null, false);
 		GameObject scoreBoard = make("ScoreBoard", gameOverPanel, 0, 0, null, false);
 		button<ShareScoreButton>("ShareScoreButton", gameOverPanel).gameObject.SetActive(false);
 		RestartButton restart = button<RestartButton>("RestartButton", gameOverPanel);
 		restart.loadingPanel = loadingPanel;
 		restart.gameObject.SetActive(false);
-		label("GameOverTitle", gameOverPanel, "Game Over").gameObject.SetActive(false);
-		label("ScoreLabel", scoreBoard, "Score");
-		label("BestLabel", scoreBoard, "Best");
+		label("GameOverTitle", gameOverPanel, "Game Over", true).gameObject.SetActive(false);
+		label("ScoreLabel", scoreBoard, "Score", true);
+		label("BestLabel", scoreBoard, "Best", true);
 		GameOverPanel over = gameOverPanel.AddComponent<GameOverPanel>();
 		over.currentMiles1 = milesText.gameObject;
 		over.currentMiles = label("ScoreText", scoreBoard, "0");

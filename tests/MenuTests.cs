@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Soomla.Store;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -110,7 +109,6 @@ public class MenuTests : Play {
 
 	[Fact]
 	public void finishedVideoGivesAGiftAndDisablesTheButton(){
-		Advertisement.load("rewardedVideo", ShowResult.Finished);
 		openMenu();
 		Assert.True(interactable("UnityAdsButton"));
 		click("UnityAdsButton");
@@ -175,11 +173,14 @@ public class MenuTests : Play {
 		string[] lines = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)).Split('\n');
 		string start = lines.First(line => line.StartsWith("Start=")).Substring(6);
 		string upgrade = lines.First(line => line.StartsWith("Upgrade=")).Substring(8);
+		string touch = lines.First(line => line.StartsWith("Touch to start=")).Substring(15);
 		Environment.SetEnvironmentVariable("LANG", lang);
 		openMenu();
 		Assert.Equal(start, text("StartLabel"));
 		Assert.Equal(30, find("StartLabel").GetComponent<Text>().fontSize);
 		Assert.Equal(upgrade, text("UnlockText"));
+		click("StartButton");
+		Assert.Equal(touch, text("TipPanel1"));
 	}
 
 	[Fact]

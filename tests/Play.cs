@@ -4,6 +4,7 @@ using System.Linq;
 using Soomla.Store;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -27,6 +28,7 @@ public abstract class Play : IDisposable {
 		Scenes.register();
 		StoreInventory.setMarketPays(false);
 		NativeClient.setSignInFails(false);
+		Advertisement.reset();
 		Console.SetOut(output);
 	}
 

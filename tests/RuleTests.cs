@@ -182,12 +182,14 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
-	public void videoIsOfferedOnlyAnHourAfterTheLast(){
+	public void videoIsOfferedOnlyWhenReadyAndAnHourAfterTheLast(){
 		PlayerPrefs.SetInt("LAST_ADS_SHOW_TIME", now() - 3500);
-		Advertisement.load("rewardedVideo", ShowResult.Finished);
 		openMenu();
 		Assert.False(interactable("UnityAdsButton"));
-		Advertisement.Show("rewardedVideo", new ShowOptions());
+		PlayerPrefs.SetInt("LAST_ADS_SHOW_TIME", now() - 3700);
+		Advertisement.setReady("rewardedVideo", false);
+		openMenu();
+		Assert.False(interactable("UnityAdsButton"));
 	}
 
 	[Fact]

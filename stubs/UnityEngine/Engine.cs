@@ -251,6 +251,8 @@ namespace UnityEngine
             Send(behaviours.ToArray(), m => m.Update);
             Scheduler.RunInvokes();
             Scheduler.RunRoutines();
+            // Behaviours made active during this frame start before it ends.
+            RunPendingStarts();
             RunDestroys();
             if (pendingScene != null) BuildScene(pendingScene);
         }

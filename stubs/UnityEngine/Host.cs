@@ -23,12 +23,6 @@ namespace UnityEngine
             for (long i = 0; i < frames; i++) Engine.RunFrame();
         }
 
-        public static void setScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
         /// <summary>Next frame: one touch, phase Began at (x, y).</summary>
         public static void touchDown(float x, float y) => Input.Queue(Input.Command.Down, new Vector2(x, y));
 
