@@ -196,8 +196,8 @@ public class Boss1 : MonoBehaviour {
         int bossOneCount = 6;
         float bossFireAngular = 26;
 
-        // Takes 6 bullets but only checks for one, so the pool must hold at least 6 here.
-        for (int i = 0; i < bossOneCount; i++)
+        // Takes up to 6 bullets; a pool that runs out mid-volley ends the volley, not the chain.
+        for (int i = 0; i < bossOneCount && bossBullets1.Count > 0; i++)
         {
             GameObject bossBullet = bossBullets1[0] as GameObject;
             // Spreads 6 bullets 26 degrees apart, centred straight down: -65, -39, -13, 13, 39, 65
@@ -223,11 +223,11 @@ public class Boss1 : MonoBehaviour {
             return;
         }
 
-        // Fires two bullets on each side, 1.5 and 2.5 units out from the centre; the pool must
-        // hold 4.
+        // Fires two bullets on each side, 1.5 and 2.5 units out from the centre, as many of the
+        // 4 as the pool holds.
         int bossTwoSelfCount = 2;
 
-        for (int i = 0; i < bossTwoSelfCount; i++)
+        for (int i = 0; i < bossTwoSelfCount && bossBullets2.Count > 0; i++)
         {
             GameObject bossBullet = bossBullets2[0] as GameObject;
             Vector3 bossBulletPosi = new Vector3(transform.position.x + 1.5f + i * 1f, transform.position.y - 1.5f, 0f);
@@ -240,7 +240,7 @@ public class Boss1 : MonoBehaviour {
             bossBullets2.Remove(bossBullet);
             bossCharger2.GetComponent<BossCharger2>().restoreBossCharger2(bossBullet, 0.3f);
         }
-        for (int i = 0; i < bossTwoSelfCount; i++)
+        for (int i = 0; i < bossTwoSelfCount && bossBullets2.Count > 0; i++)
         {
             GameObject bossBullet = bossBullets2[0] as GameObject;
             Vector3 bossBulletPosi = new Vector3(transform.position.x - 1.5f - i * 1f, transform.position.y - 1.5f, 0f);

@@ -81,7 +81,9 @@ public class FlurryPlugin : MonoBehaviour {
 		#elif UNITY_ANDROID
 		AndroidJavaClass flurryClass = new AndroidJavaClass("com.flurry.android.FlurryAgent");
 		
-		flurryClass.CallStatic<AndroidJavaObject>("logEvent", eventName);
+		Dictionary<string, string> dic = new Dictionary<string, string>();
+		dic.Add("levelNo", levelNo);
+		flurryClass.CallStatic<AndroidJavaObject>("logEvent", eventName, dicToMap(dic));
 		#endif
 	}
 	

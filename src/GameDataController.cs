@@ -151,8 +151,11 @@ public class GameDataController : MonoBehaviour {
         int plane2Level = PlayerPrefs.GetInt("PLANE_2_LEVEL");
         int plane3Level = PlayerPrefs.GetInt("PLANE_3_LEVEL");
         // This runs on every call because minion, boss and stage lookups read nLevel; it needs
-        // levelData loaded and currentMiles holding an integer.
-        chooseGameLevel();
+        // currentMiles holding an integer, and before Start loads levelData the stage stays 0.
+        if (levelData != null)
+        {
+            chooseGameLevel();
+        }
         if (mName == 1)
         {
             if (nKind == 1)

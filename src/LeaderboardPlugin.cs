@@ -10,8 +10,8 @@ public class LeaderboardPlugin : MonoBehaviour {
 		PlayGamesPlatform.DebugLogEnabled = true;
 		PlayGamesPlatform.Activate();
 		
-		// After one failed sign-in, startup never tries again; only showLeaderboard still prompts,
-		// and nothing shown resets the counter.
+		// After one failed sign-in, startup does not try again until a sign-in from
+		// showLeaderboard succeeds and resets the counter.
 		if (PlayerPrefs.GetInt("LEADERBOARD_FAIL_TIME") >= 1) return;
 		
 		Social.localUser.Authenticate((bool success) => {
@@ -37,6 +37,7 @@ public class LeaderboardPlugin : MonoBehaviour {
 			Social.localUser.Authenticate((bool success) => {
 				if (success) {
 					Debug.Log("Authentication successful");
+					PlayerPrefs.SetInt("LEADERBOARD_FAIL_TIME", 0);
 					((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(leaderboardID);
 				} else {
 					Debug.Log("Authentication failed");

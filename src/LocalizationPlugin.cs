@@ -44,11 +44,11 @@ public class LocalizationPlugin : MonoBehaviour {
 		string csAllText = ChineseSimplifiedText.text;
 		
 		// Splits on '\n' only, so a file with CRLF endings leaves a trailing '\r' on every value.
-		string[] csAllLines = csAllText.Split("\n"[0]);
+		string[] csAllLines = csAllText.Split(new char[] {'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		foreach (string eachLine in csAllLines) {
-			// Each line needs an '='; an empty or '='-less line, including a trailing blank line,
-			// throws IndexOutOfRange. Text after a second '=' is dropped.
+			// Each line needs an '='; empty lines are skipped, a '='-less line throws
+			// IndexOutOfRange. Text after a second '=' is dropped.
 			string[] keyValue = eachLine.Split("="[0]);
 			
 			string key = keyValue[0];
@@ -60,7 +60,7 @@ public class LocalizationPlugin : MonoBehaviour {
 
 		string ctAllText = ChineseTraditionText.text;
 		
-		string[] ctAllLines = ctAllText.Split("\n"[0]);
+		string[] ctAllLines = ctAllText.Split(new char[] {'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		foreach (string eachLine in ctAllLines) {
 			string[] keyValue = eachLine.Split("="[0]);
@@ -72,7 +72,7 @@ public class LocalizationPlugin : MonoBehaviour {
 		}
 		
 		string japAllText = JapaneseText.text;
-		string[] japAllLines = japAllText.Split("\n"[0]);
+		string[] japAllLines = japAllText.Split(new char[] {'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		foreach (string eachLine in japAllLines) {
 			string[] keyValue = eachLine.Split("="[0]);

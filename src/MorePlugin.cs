@@ -13,8 +13,9 @@ public class MorePlugin : MonoBehaviour {
 		#if UNITY_IPHONE
 		_more();
 		#elif UNITY_ANDROID
-		AndroidJavaObject nativeClassObject = new AndroidJavaObject("com.garlavio.more.MorePlugin");
-		nativeClassObject.Call("more");
+		using (AndroidJavaObject nativeClassObject = new AndroidJavaObject("com.garlavio.more.MorePlugin")) {
+			nativeClassObject.Call("more");
+		}
 		#endif
 	}
 }

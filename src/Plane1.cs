@@ -67,7 +67,7 @@ public class Plane1 : MonoBehaviour {
                 // last release from repeating while the screen is held.
                 CancelInvoke("skillAttack");
             }
-            else if (touch.phase == TouchPhase.Ended) {    //手指离开屏幕的时候
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {    //手指离开屏幕的时候
                 CancelInvoke("shootAttack");
                 CancelInvoke("assistantAttack");
                 // Both repeating streams are cancelled first, so on release only the skill stream
@@ -94,10 +94,9 @@ public class Plane1 : MonoBehaviour {
         }
         // The bullets are spread evenly around the plane's x. With 2 bullets at spacing 1.4 the
         // offsets are -0.7 and +0.7.
-        for (int i=0; i<BulletsForAttack1; i++) {
+        for (int i=0; i<BulletsForAttack1 && planeBullets1.Count > 0; i++) {
             // Index 0 is always taken and then removed below, so each pass takes the next free
-            // bullet. If the pool holds fewer bullets than BulletsForAttack1, this indexes an
-            // empty list.
+            // bullet, until the pool runs out.
             GameObject bullet = planeBullets1[0] as GameObject;
             bullet.transform.position = new Vector3(transform.position.x - ((BulletsForAttack1-1) * bulletsDistance1) / 2 + i * bulletsDistance1, 
                 transform.position.y+1, 0);
@@ -105,9 +104,9 @@ public class Plane1 : MonoBehaviour {
             bullet.SetActive(true);
             bullet.GetComponent<BulletGeneral>().bulletSpeed = planeBulletSpeed1;
             planeBullets1.Remove(bullet);
-            // The charger's coroutine is given the bullet and 0.5 so it can be put back into the
-            // pool.
-            StartCoroutine(planeCharger1.transform.GetComponent<PlaneCharger1>().restorePlaneBullet(bullet, 0.5f));
+            // The charger runs the coroutine that puts the bullet back into the pool, so it goes
+            // on after this plane is switched off.
+            planeCharger1.transform.GetComponent<PlaneCharger1>().restorePlaneCharger(bullet, 0.5f);
         }
         // A zero or negative frequency from the game data makes Invoke run this again on the next
         // frame.
@@ -122,7 +121,7 @@ public class Plane1 : MonoBehaviour {
         // The aim angle is worked out once per volley, so every assistant bullet in that volley
         // gets the same rotation.
         findEnemyDirection();
-        for (int i = 0; i < BulletsForAttack2; i++) {
+        for (int i = 0; i < BulletsForAttack2 && planeBullets2.Count > 0; i++) {
             GameObject bullet = planeBullets2[0] as GameObject;
             bullet.transform.position = new Vector3(transform.position.x - ((BulletsForAttack2 - 1) * bulletsDistance2) / 2 + i * bulletsDistance2,
                 transform.position.y+1.6f, 0);
@@ -131,7 +130,7 @@ public class Plane1 : MonoBehaviour {
             bullet.SetActive(true);
             bullet.GetComponent<BulletGeneral>().bulletSpeed = planeBulletSpeed2;
             planeBullets2.Remove(bullet);
-            StartCoroutine(planeCharger2.transform.GetComponent<PlaneCharger2>().restorePlaneBullet(bullet, 0.5f));
+            planeCharger2.transform.GetComponent<PlaneCharger2>().restorePlaneCharger(bullet, 0.5f);
         }
         Invoke("assistantAttack", planeBulletFrequency2);
     }
@@ -141,7 +140,7 @@ public class Plane1 : MonoBehaviour {
         if (planeBullets3.Count == 0 || PlayerPrefs.GetInt("IS_PLAYER_DESTROY") == 1) {
             return;
         }
-        for (int i = 0; i < BulletsForAttack3; i++) {
+        for (int i = 0; i < BulletsForAttack3 && planeBullets3.Count > 0; i++) {
             GameObject bullet = planeBullets3[0] as GameObject;
             bullet.transform.position = new Vector3(transform.position.x - ((BulletsForAttack3 - 1) * bulletsDistance3) / 2 + i * bulletsDistance3,
                 transform.position.y + 1, 0);
@@ -149,7 +148,7 @@ public class Plane1 : MonoBehaviour {
             bullet.SetActive(true);
             bullet.GetComponent<BulletGeneral>().bulletSpeed = planeBulletSpeed3;
             planeBullets3.Remove(bullet);
-            StartCoroutine(planeCharger3.transform.GetComponent<PlaneCharger3>().restorePlaneBullet(bullet, 0.5f));
+            planeCharger3.transform.GetComponent<PlaneCharger3>().restorePlaneCharger(bullet, 0.5f);
         }
         Invoke("skillAttack", planeBulletFrequency3);
     }

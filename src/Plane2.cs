@@ -45,7 +45,7 @@ public class Plane2 : MonoBehaviour {
                 shootAttack();
                 cancelSkillAttack();
             }
-            else if (touch.phase == TouchPhase.Ended) {    //手指离开屏幕的时候
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {    //手指离开屏幕的时候
                 CancelInvoke("shootAttack");
                 skillAttack();
             }
@@ -64,7 +64,7 @@ public class Plane2 : MonoBehaviour {
         if (planeBullets1.Count == 0 || PlayerPrefs.GetInt("IS_PLAYER_DESTROY") == 1) {
             return;
         }
-        for (int i = 0; i < BulletsForAttack1; i++) {
+        for (int i = 0; i < BulletsForAttack1 && planeBullets1.Count > 0; i++) {
             GameObject bullet = planeBullets1[0] as GameObject;
             bullet.transform.position = new Vector3(transform.position.x, transform.position.y+1, 0);
             bullet.transform.SetParent(planeCharger3.transform.parent);
@@ -78,8 +78,8 @@ public class Plane2 : MonoBehaviour {
             bullet.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = 41 + i;
             planeBullets1.Remove(bullet);
             // The bullet is handed back to the shared PlaneCharger3 pool, the same pool Plane1's
-            // skill stream draws from.
-            StartCoroutine(planeCharger3.transform.GetComponent<PlaneCharger3>().restorePlaneBullet(bullet, 0.5f));
+            // skill stream draws from, by the charger's own coroutine.
+            planeCharger3.transform.GetComponent<PlaneCharger3>().restorePlaneCharger(bullet, 0.5f);
         }
         Invoke("shootAttack", planeBulletFrequency1);
     }

@@ -100,7 +100,7 @@ public class Plane3 : MonoBehaviour {
 				// The helper balls start 0.2 s after the main guns.
 				Invoke("assistantAttack",0.2f);
 				skillAttackShoot();
-			}else if(touch.phase == TouchPhase.Ended){
+			}else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 				CancelInvoke("shootAttack");
 				cancelAssistantAttack();
 				skillAttackPrep();
@@ -125,7 +125,7 @@ public class Plane3 : MonoBehaviour {
 		if(planeBullets1.Count == 0 || PlayerPrefs.GetInt("IS_PLAYER_DESTROY") == 1){
 			return;
 		}
-		for(int i=0;i<BulletsForAttack1;i++){
+		for(int i=0;i<BulletsForAttack1 && planeBullets1.Count > 0;i++){
 			// Always takes index 0 and removes it below, so each turn pops the pool's front
 			// bullet.
 			GameObject bullet = planeBullets1[0] as GameObject;
@@ -139,7 +139,7 @@ public class Plane3 : MonoBehaviour {
 
 			planeBullets1.Remove(bullet);
 			//设置子弹返回容器
-			StartCoroutine(planeCharger1.transform.GetComponent<PlaneCharger1>().restorePlaneBullet(bullet,0.5f));
+			planeCharger1.transform.GetComponent<PlaneCharger1>().restorePlaneCharger(bullet,0.5f);
 		}
 		// Calls itself again every planeBulletFrequency1 seconds until CancelInvoke on lift.
 		Invoke("shootAttack",planeBulletFrequency1);
@@ -154,7 +154,7 @@ public class Plane3 : MonoBehaviour {
 		// range.
 		for(int i=0;i<skill2BallCount;i++){
 			smallBall[i].SetActive(true);
-			for(int j=0;j<BulletsForAttack2;j++){
+			for(int j=0;j<BulletsForAttack2 && planeBullets2.Count > 0;j++){
 				GameObject bullet = planeBullets2[0] as GameObject;
 				// The 180 offset aims the helper fan downward, and the pool's base direction
 				// points down as well, so together they fire up.
@@ -167,7 +167,7 @@ public class Plane3 : MonoBehaviour {
 
 				planeBullets2.Remove(bullet);
 				//设置子弹返回容器
-				StartCoroutine(planeCharger2.transform.GetComponent<PlaneCharger2>().restorePlaneBullet(bullet,0.5f));
+				planeCharger2.transform.GetComponent<PlaneCharger2>().restorePlaneCharger(bullet,0.5f);
 			}	
 		}
 		Invoke("assistantAttack",planeBulletFrequency2);
@@ -325,7 +325,7 @@ public class Plane3 : MonoBehaviour {
 	}
 
 	void restoreSkill(GameObject obj,float time){
-		StartCoroutine(restoreSkillBullet(obj,time));
+		planeCharger3.transform.GetComponent<PlaneCharger3>().restorePlaneCharger(obj,time);
 	}
 
 	/// <summary>
@@ -468,7 +468,7 @@ public class Plane3 : MonoBehaviour {
 	}
 
 	void initSkillChild3(){
-		for(int i=0;i<skillBullet.transform.childCount;i++){
+		for(int i=skillBullet.transform.childCount-1;i>=0;i--){
 			// Puts the old skill children back under the charger first, so the holder keeps only
 			// the five newly taken bullets.
 			skillBullet.transform.GetChild(i).parent = planeCharger3.transform;

@@ -11,8 +11,8 @@ public class ScreenshotPlugin : MonoBehaviour {
 
 			Debug.Log("Screenshot");
 
-			// Colons in the name are not valid on every file system.
-			String now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
+			// No colons in the name: they are not valid on every file system.
+			String now = DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss.fff");
 			
 			Application.CaptureScreenshot(now + ".png");
 		}

@@ -8,7 +8,7 @@ public class ShakeCamera : MonoBehaviour {
 	
 	public void PlayShake()
 	{
-		// Restarting mid-shake would otherwise capture an already offset position as the original.
+		// Restarting mid-shake stops the running shake; the new one still ends at the origin.
 		StopAllCoroutines();
 		StartCoroutine("Shake");
 	}
@@ -17,7 +17,8 @@ public class ShakeCamera : MonoBehaviour {
 		
 		float elapsed = 0.0f;
 		
-		Vector3 originalCamPos = Camera.main.transform.position;
+		// The shake is around the origin, so it ends there too, not where a stopped shake left it.
+		Vector3 originalCamPos = new Vector3(0f, 0f, Camera.main.transform.position.z);
 		
 		while (elapsed < duration) {
 			
@@ -28,8 +29,7 @@ public class ShakeCamera : MonoBehaviour {
 			float damper = 1.0f - Mathf.Clamp(4.0f * percentComplete - 3.0f, 0.0f, 1.0f);
 			
 			float y = Random.value * 4 - 1;
-			// x spans [-1,0) and y [-1,3), so the shake leans left and up; it is around the
-			// origin, not originalCamPos.
+			// x spans [-1,0) and y [-1,3), so the shake leans left and up around the origin.
 			float x = Random.value * 1 - 1;
 			
 			x *= magnitude * damper;

@@ -30,6 +30,7 @@ public class UnityAdsButton : MonoBehaviour {
 		PlayerPrefs.SetInt ("GIFT_OPTION", 1);
 		PlayerPrefs.SetInt ("LAST_ADS_SHOW_TIME", getNow());
 		ShowAdPlacement ();
+		refreshButton ();
 	}
 		
 	void ShowAdPlacement () {
@@ -81,8 +82,8 @@ public class UnityAdsButton : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Checked only in Start, so the button does not turn live during the scene. Example: 3601 s
-	/// since the last ad asks the ad service.
+	/// Checked in Start and after each click, so the button does not turn live during the scene.
+	/// Example: 3601 s since the last ad asks the ad service.
 	/// </summary>
 	private void refreshButton(){
 		int lastAdsTime = PlayerPrefs.GetInt ("LAST_ADS_SHOW_TIME");

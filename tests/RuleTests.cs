@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using GooglePlayGames;
 using Soomla.Store;
@@ -60,6 +61,16 @@ public class RuleTests : Play {
 	[Fact]
 	public void planeLookupsFollowTheSavedLevels(){
 		startGame();
+		// A controller asked in another's Awake, before its own Start loads the stage table.
+		GameObject obj = new GameObject("EarlyData");
+		obj.SetActive(false);
+		GameDataController early = obj.AddComponent<GameDataController>();
+		early.planeCSV = gameData().planeCSV;
+		early.minionCSV = gameData().minionCSV;
+		early.currentMiles = gameData().currentMiles;
+		obj.SetActive(true);
+		Assert.Equal(early.plane1Data[17, 0], early.readDataForLevel(1, 1, 17));
+		Assert.Equal(early.minion1Data[(int)MinionAttribute.HP, 0], early.readDataForLevel(2, 1, (int)MinionAttribute.HP));
 		PlayerPrefs.SetInt("PLANE_1_LEVEL", 0);
 		Assert.Equal(0f, gameData().readDataForLevel(1, 1, 17));
 		// A plane not bought yet shows its top level.
@@ -88,6 +99,29 @@ public class RuleTests : Play {
 		float killed = Time.time;
 		Assert.True(within(70, () => pref("BOSS_BE_KILLED") == 0));
 		Assert.InRange(Time.time - killed, 60, 63);
+	}
+
+	/// <summary>Keeps only the first three bullets of a pool and returns the others.</summary>
+	static ArrayList holdBack(ArrayList pool){
+		ArrayList held = new ArrayList(pool.GetRange(3, pool.Count - 3));
+		pool.RemoveRange(3, held.Count);
+		return held;
+	}
+
+	[Fact]
+	public void bossVolleysFireWhatTheLowPoolsHold(){
+		startGame();
+		touch(540, 400);
+		release();
+		untouchable();
+		Assert.True(within(40, () => activeBoss() != null));
+		ArrayList fan = find("BossCharger1").GetComponent<BossCharger1>().bossCharger1;
+		ArrayList aimed = find("BossCharger2").GetComponent<BossCharger2>().bossCharger2;
+		holdBack(fan);
+		holdBack(aimed);
+		Assert.True(within(10, () => fan.Count == 0));
+		Assert.True(within(10, () => aimed.Count == 0));
+		Assert.DoesNotContain("Exception", printed);
 	}
 
 	[Fact]
@@ -166,7 +200,7 @@ public class RuleTests : Play {
 		Transform processPanel = Host.objects().Find(obj => obj.name == "ProcessPanel").transform;
 		Assert.False(processPanel.GetChild(0).gameObject.activeSelf);
 		Assert.True(processPanel.GetChild(1).gameObject.activeSelf);
-		Assert.Contains("logEvent(\"PaymentError\")", printed);
+		Assert.Contains("logEvent(\"PaymentError\", java.util.HashMap)", printed);
 	}
 
 	[Theory]
@@ -234,6 +268,22 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
+	public void secondPlaneFiresWhatItsPoolHoldsAndGetsItAllBackAfterACrash(){
+		PlayerPrefs.SetInt("PLANE_2_LEVEL", 13);
+		PlayerPrefs.SetInt("CURRENT_PLANE_NO", 1);
+		startGame();
+		ArrayList pool = find("PlaneCharger3").GetComponent<PlaneCharger3>().planeCharger3;
+		ArrayList held = holdBack(pool);
+		touch(540, 400);
+		Assert.Empty(pool);
+		pool.AddRange(held);
+		Assert.True(within(60, () => find("GameOverPanel") != null));
+		wait(5);
+		Assert.Equal(40, pool.Count);
+		Assert.DoesNotContain("Exception", printed);
+	}
+
+	[Fact]
 	public void thirdPlaneChargesItsSkillOnLiftAndFiresItOnTouch(){
 		PlayerPrefs.SetInt("PLANE_3_LEVEL", 1);
 		PlayerPrefs.SetInt("CURRENT_PLANE_NO", 2);
@@ -262,14 +312,16 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
-	public void localizationFileWithABlankLineIsRejected(){
+	public void localizationFileSkipsBlankLines(){
 		GameObject obj = new GameObject("Localization");
 		obj.SetActive(false);
 		LocalizationPlugin localization = obj.AddComponent<LocalizationPlugin>();
-		localization.ChineseSimplifiedText = new TextAsset("Start=开始\n\nShop=商店");
-		localization.ChineseTraditionText = new TextAsset("Start=開始");
+		localization.ChineseSimplifiedText = new TextAsset("Start=开始\n\nShop=商店\n");
+		localization.ChineseTraditionText = new TextAsset("Start=開始\n");
 		localization.JapaneseText = new TextAsset("Start=スタート");
 		obj.SetActive(true);
-		Assert.Contains("IndexOutOfRangeException", printed);
+		Environment.SetEnvironmentVariable("LANG", "zh_CN.UTF-8");
+		Assert.Equal("商店", LocalizationPlugin.getLocalString("Shop"));
+		Assert.DoesNotContain("Exception", printed);
 	}
 }
