@@ -13,11 +13,11 @@ namespace GooglePlayGames
             // created.
             if (UnityEngine.Application.isEditor)
             {
-                Logger2.d("Creating IPlayGamesClient in editor, using DummyClient.");
+                Logger.d("Creating IPlayGamesClient in editor, using DummyClient.");
                 return new DummyClient();
             }
 
-            Logger2.d("Creating real IPlayGamesClient");
+            Logger.d("Creating real IPlayGamesClient");
             return new NativeClient(config);
         }
     }

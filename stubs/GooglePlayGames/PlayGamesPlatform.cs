@@ -20,7 +20,7 @@ namespace GooglePlayGames
         }
 
         /// <summary>
-        /// Whether Logger2.d prints.
+        /// Whether Logger.d prints.
         /// </summary>
         public static bool DebugLogEnabled { get; set; }
 
@@ -29,7 +29,7 @@ namespace GooglePlayGames
         /// </summary>
         public static PlayGamesPlatform Activate()
         {
-            Logger2.d("Activating PlayGamesPlatform.");
+            Logger.d("Activating PlayGamesPlatform.");
             IPlayGamesClient client = PlayGamesClientFactory.GetPlatformPlayGamesClient(
                 PlayGamesClientConfiguration.DefaultConfiguration);
             PlayGamesPlatform platform = new PlayGamesPlatform(client);
@@ -54,7 +54,7 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            Logger2.d("ReportScore: " + score + " to " + board);
+            Logger.d("ReportScore: " + score + " to " + board);
             mClient.SubmitScore(board, score, callback);
         }
     }

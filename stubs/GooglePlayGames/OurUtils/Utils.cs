@@ -5,7 +5,7 @@ namespace GooglePlayGames.OurUtils
     using System;
     using UnityEngine;
 
-    public static class Logger2
+    public static class Logger
     {
         public static void d(string msg)
         {
