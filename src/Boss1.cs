@@ -286,19 +286,19 @@ public class Boss1 : MonoBehaviour {
         switch(PlayerPrefs.GetInt("CURRENT_PLANE_NO"))
         {
             case 0:
-                planeAttack1 = mainGameData.readDataForLevel(1, 1, 1);
-                planeAttack2 = mainGameData.readDataForLevel(1, 1, 6);
-                planeAttack3 = mainGameData.readDataForLevel(1, 1, 12);
+                planeAttack1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 1);
+                planeAttack2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 6);
+                planeAttack3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 12);
                 break;
             case 1:
-                planeAttack1 = mainGameData.readDataForLevel(1, 2, 1);
-                planeAttack2 = mainGameData.readDataForLevel(1, 2, 6);
-                planeAttack3 = mainGameData.readDataForLevel(1, 2, 12);
+                planeAttack1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 1);
+                planeAttack2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 6);
+                planeAttack3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 12);
                 break;
             case 2:
-                planeAttack1 = mainGameData.readDataForLevel(1, 3, 1);
-                planeAttack2 = mainGameData.readDataForLevel(1, 3, 6);
-                planeAttack3 = mainGameData.readDataForLevel(1, 3, 12);
+                planeAttack1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 3, 1);
+                planeAttack2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 3, 6);
+                planeAttack3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 3, 12);
                 break;
             default:
                 break;
@@ -323,12 +323,12 @@ public class Boss1 : MonoBehaviour {
     {
         bossBullets1 = bossCharger1.GetComponent<BossCharger1>().bossCharger1; // this is the total bullets of boss1
         bossBullets2 = bossCharger2.GetComponent<BossCharger2>().bossCharger2; // this is the total bullets of boss1
-        bossComboN1 = (int)mainGameData.readDataForLevel(3, 1, 4);
-        bossComboN2 = (int)mainGameData.readDataForLevel(3, 1, 7);
-        bossBulletFrequency1 = mainGameData.readDataForLevel(3, 1, 2);
-        bossBulletFrequency2 = mainGameData.readDataForLevel(3, 1, 5);
-        bulletSpeed1 = mainGameData.readDataForLevel(3, 1, 3);
-        bulletSpeed2 = mainGameData.readDataForLevel(3, 1, 6);
-        bossHealth = mainGameData.readDataForLevel(3, 1, 1);
+        bossComboN1 = (int)mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.Combo);
+        bossComboN2 = (int)mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.SecondCombo);
+        bossBulletFrequency1 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.AttackTime);
+        bossBulletFrequency2 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.SecondAttackTime);
+        bulletSpeed1 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.BulletSpeed);
+        bulletSpeed2 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.SecondBulletSpeed);
+        bossHealth = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.HP);
     }
 }

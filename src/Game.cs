@@ -285,17 +285,17 @@ public class Game : MonoBehaviour {
 	
 	private void chooseShowMinionRate()
 	{
-		showRate1 = mainGameData.readDataForLevel (2, 1, 8);
-		showRate2 = mainGameData.readDataForLevel (2, 2, 8);
-		showRate3 = mainGameData.readDataForLevel (2, 3, 8);
-		showRate4 = mainGameData.readDataForLevel (2, 4, 8);
-		showRate5 = mainGameData.readDataForLevel (2, 5, 8);
+		showRate1 = mainGameData.readDataForLevel ((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.ShowRate);
+		showRate2 = mainGameData.readDataForLevel ((int)GameDataFile.MinionInGame, 2, (int)MinionAttribute.ShowRate);
+		showRate3 = mainGameData.readDataForLevel ((int)GameDataFile.MinionInGame, 3, (int)MinionAttribute.ShowRate);
+		showRate4 = mainGameData.readDataForLevel ((int)GameDataFile.MinionInGame, 4, (int)MinionAttribute.ShowRate);
+		showRate5 = mainGameData.readDataForLevel ((int)GameDataFile.MinionInGame, 5, (int)MinionAttribute.ShowRate);
 	}
 	
 	private void chooseSpawnTime(){
 		// Spawn delay is a plus a random 0 to b seconds.
-		float a = mainGameData.readDataForLevel (4, 1, 2);
-		float b = mainGameData.readDataForLevel (4, 1, 3);
+		float a = mainGameData.readDataForLevel ((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.SpawnTime);
+		float b = mainGameData.readDataForLevel ((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.RandomSpawnTime);
 		spawnTime = a + Random.Range (0.0f, b);
 	}
 	

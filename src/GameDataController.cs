@@ -156,7 +156,7 @@ public class GameDataController : MonoBehaviour {
         {
             chooseGameLevel();
         }
-        if (mName == 1)
+        if (mName == (int)GameDataFile.PlaneInGame)
         {
             if (nKind == 1)
             {
@@ -186,7 +186,7 @@ public class GameDataController : MonoBehaviour {
                 enemyData = plane3Data[mAttribute, plane3Level - 1];
             }
         }
-        else if (mName == 2)
+        else if (mName == (int)GameDataFile.MinionInGame)
         {
             if (nKind == 1)
             {
@@ -209,7 +209,7 @@ public class GameDataController : MonoBehaviour {
                 enemyData = minion5Data[mAttribute, nLevel];
             }
         }
-        else if(mName == 3)
+        else if(mName == (int)GameDataFile.BossInGame)
         {
             if (nKind == 1)
             {
@@ -224,7 +224,7 @@ public class GameDataController : MonoBehaviour {
                 enemyData = boss3Data[mAttribute, nLevel];
             }
         }
-        else if(mName == 4)
+        else if(mName == (int)GameDataFile.LevelInGame)
         {
             if(nKind == 1)
             {
@@ -241,47 +241,47 @@ public class GameDataController : MonoBehaviour {
     private void chooseGameLevel()
     {
         int currentMilesValue = int.Parse(currentMiles.text);
-        if (currentMilesValue < levelData[1, 0])
+        if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 0])
         {
             nLevel = 0;
         }
-        else if (currentMilesValue < levelData[1, 1])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 1])
         {
             nLevel = 1;
         }
-        else if (currentMilesValue < levelData[1, 2])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 2])
         {
             nLevel = 2;
         }
-        else if (currentMilesValue < levelData[1, 3])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 3])
         {
             nLevel = 3;
         }
-        else if (currentMilesValue < levelData[1, 4])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 4])
         {
             nLevel = 4;
         }
-        else if (currentMilesValue < levelData[1, 5])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 5])
         {
             nLevel = 5;
         }
-        else if (currentMilesValue < levelData[1, 6])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 6])
         {
             nLevel = 6;
         }
-        else if (currentMilesValue < levelData[1, 7])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 7])
         {
             nLevel = 7;
         }
-        else if (currentMilesValue < levelData[1, 8])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 8])
         {
             nLevel = 8;
         }
-        else if (currentMilesValue < levelData[1, 9])
+        else if (currentMilesValue < levelData[(int)LevelAttribute.ShowMiles, 9])
         {
             nLevel = 9;
         }
-        else if (currentMilesValue >= levelData[1, 9])
+        else if (currentMilesValue >= levelData[(int)LevelAttribute.ShowMiles, 9])
         {
             nLevel = 9;
         }

@@ -56,7 +56,7 @@ public class GameDataForMenu : MonoBehaviour
         int plane1Level = PlayerPrefs.GetInt("PLANE_1_LEVEL");
         int plane2Level = PlayerPrefs.GetInt("PLANE_2_LEVEL");
         int plane3Level = PlayerPrefs.GetInt("PLANE_3_LEVEL");
-        if (mName == 1)
+        if (mName == (int)GameDataFile.PlaneInGame)
         {
             if (nKind == 1)
             {

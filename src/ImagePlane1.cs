@@ -346,12 +346,12 @@ public class ImagePlane1 : MonoBehaviour {
     /// </summary>
     public void chooseBulletAttribute()
     {
-        p1B1Speed1 = mainGameData.readDataForLevel(1, 1, 5);
-        p1B2Speed2 = mainGameData.readDataForLevel(1, 1, 10);
-        p1B2Speed3 = mainGameData.readDataForLevel(1, 1, 16);
+        p1B1Speed1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 5);
+        p1B2Speed2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 10);
+        p1B2Speed3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 16);
 
-        p1B1Frequency1 = mainGameData.readDataForLevel(1, 1, 3);
-        p1B3Frequency3 = mainGameData.readDataForLevel(1, 1, 14);
+        p1B1Frequency1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 3);
+        p1B3Frequency3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 14);
     }
 
     /// <summary>

@@ -107,7 +107,7 @@ public class ImagePlane2 : MonoBehaviour {
 			bullet.GetComponent<B1>().bSpeed = p2B1Speed1 * speedRatio;
 			// Spreads the fan symmetrically around straight up (90 degrees); each step is gap+10
 			// degrees. With 6 bullets and gap 7: 90 + 5*17/2 = 132.5 down to 47.5 degrees.
-			float angle = (90 - i * (bulletsAngleGap1 + 10) + (BulletsForAttack1 - 1) * (bulletsAngleGap1 + 10) / 2) / 180f * 3.1415927f;
+			float angle = (90 - i * (bulletsAngleGap1 + 10) + (BulletsForAttack1 - 1) * (bulletsAngleGap1 + 10) / 2) / 180f * Mathf.PI;
 			bullet.GetComponent<B1>().bDirection = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0);
 			bullet.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = 1 + i;
 			
@@ -257,9 +257,9 @@ public class ImagePlane2 : MonoBehaviour {
 	}
 
 	private void chooseBulletAttribute() {
-		p2B1Speed1 = mainGameData.readDataForLevel (1, 2, 5);
-		p2B3Speed3 = mainGameData.readDataForLevel (1, 2, 16);
-		p2B1Frequency1 = mainGameData.readDataForLevel (1, 2, 3);
+		p2B1Speed1 = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 2, 5);
+		p2B3Speed3 = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 2, 16);
+		p2B1Frequency1 = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 2, 3);
 	}
 
 	private void initBullets() {

@@ -475,10 +475,10 @@ public class ImagePlane3 : MonoBehaviour {
 	}
 
 	private void chooseBulletAttribute() {
-		p3B1Speed1 = mainGameData.readDataForLevel (1, 3, 5);
-		p3B2Speed2 = mainGameData.readDataForLevel (1, 3, 10);
-		p3B3Speed3 = mainGameData.readDataForLevel (1, 3, 16);
-		p3B1Frequency1 = mainGameData.readDataForLevel (1, 3, 3);
+		p3B1Speed1 = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 3, 5);
+		p3B2Speed2 = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 3, 10);
+		p3B3Speed3 = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 3, 16);
+		p3B1Frequency1 = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 3, 3);
 	}
 
 	private void rearrangeChild3() {

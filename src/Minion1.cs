@@ -157,19 +157,19 @@ public class Minion1 : MonoBehaviour {
 	void choosePlaneAttack() {
 		if (PlayerPrefs.GetInt("CURRENT_PLANE_NO") == 0) {
 			//读取总的游戏数据数组
-			planeAttack1 = mainGameData.readDataForLevel(1, 1, 1);
-			planeAttack2 = mainGameData.readDataForLevel(1, 1, 6);
-			planeAttack3 = mainGameData.readDataForLevel(1, 1, 12);
+			planeAttack1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 1);
+			planeAttack2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 6);
+			planeAttack3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 12);
 		} else if (PlayerPrefs.GetInt("CURRENT_PLANE_NO") == 1) {
 			//读取总的游戏数据数组
-			planeAttack1 = mainGameData.readDataForLevel(1, 2, 1);
-			planeAttack2 = mainGameData.readDataForLevel(1, 2, 6);
-			planeAttack3 = mainGameData.readDataForLevel(1, 2, 12);
+			planeAttack1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 1);
+			planeAttack2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 6);
+			planeAttack3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 12);
 		} else if (PlayerPrefs.GetInt("CURRENT_PLANE_NO") == 2) {
 			//读取总的游戏数据数组
-			planeAttack1 = mainGameData.readDataForLevel(1, 3, 1);
-			planeAttack2 = mainGameData.readDataForLevel(1, 3, 6);
-			planeAttack3 = mainGameData.readDataForLevel(1, 3, 12);
+			planeAttack1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 3, 1);
+			planeAttack2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 3, 6);
+			planeAttack3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 3, 12);
 		}
 	}
 	
@@ -186,11 +186,11 @@ public class Minion1 : MonoBehaviour {
 	
 	void initMinion() {
 		minionBullets = minionCharger1.GetComponent<MinionCharger1>().minionCharger1;
-		minionComboN = (int)mainGameData.readDataForLevel(2, 1, 6);
-		minionHealth = mainGameData.readDataForLevel(2, 1, 1);
-		minionFlySpeed = mainGameData.readDataForLevel(2, 1, 2);
-		startShootTime = mainGameData.readDataForLevel(2, 1, 3);
-		minionBulletFrequency = mainGameData.readDataForLevel(2, 1, 4);
-		bulletSpeed = mainGameData.readDataForLevel(2, 1, 5);
+		minionComboN = (int)mainGameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.Combo);
+		minionHealth = mainGameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.HP);
+		minionFlySpeed = mainGameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.FlySpeed);
+		startShootTime = mainGameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.StartAttackTime);
+		minionBulletFrequency = mainGameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.AttackTime);
+		bulletSpeed = mainGameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.BulletSpeed);
 	}	
 }

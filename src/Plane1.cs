@@ -282,12 +282,12 @@ public class Plane1 : MonoBehaviour {
     void chooseBulletAttribute() {
         // The third argument chooses which stored value is read: 5/10/16 for speeds and 3/8/14 for
         // intervals, all for plane 1.
-        planeBulletSpeed1 = mainGameData.readDataForLevel(1, 1, 5);
-        planeBulletSpeed2 = mainGameData.readDataForLevel(1, 1, 10);
-        planeBulletSpeed3 = mainGameData.readDataForLevel(1, 1, 16);
-        planeBulletFrequency1 = mainGameData.readDataForLevel(1, 1, 3);
-        planeBulletFrequency2 = mainGameData.readDataForLevel(1, 1, 8);
-        planeBulletFrequency3 = mainGameData.readDataForLevel(1, 1, 14);
+        planeBulletSpeed1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 5);
+        planeBulletSpeed2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 10);
+        planeBulletSpeed3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 16);
+        planeBulletFrequency1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 3);
+        planeBulletFrequency2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 8);
+        planeBulletFrequency3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 14);
     }
 
     void initBullets() {

@@ -186,9 +186,9 @@ public class Plane2 : MonoBehaviour {
 
     //根据子弹等级去设置攻击子弹属性
     void chooseBulletAttribute() {
-        planeBulletSpeed1 = mainGameData.readDataForLevel(1, 2, 5);
-        planeBulletSpeed3 = mainGameData.readDataForLevel(1, 2, 16);
-        planeBulletFrequency1 = mainGameData.readDataForLevel(1, 2, 3);
+        planeBulletSpeed1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 5);
+        planeBulletSpeed3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 16);
+        planeBulletFrequency1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 2, 3);
     }
 
     /// <summary>

@@ -445,11 +445,11 @@ public class Plane3 : MonoBehaviour {
 
 	void chooseBulletAttribute(){
 		// Reads table entries for plane 3; the third argument picks the column.
-		planeBulletSpeed1 = mainGameData.readDataForLevel(1,3,5);
-		planeBulletSpeed2 = mainGameData.readDataForLevel(1,3,10);
-		planeBulletSpeed3 = mainGameData.readDataForLevel(1,3,16);
-		planeBulletFrequency1 = mainGameData.readDataForLevel(1,3,3);
-		planeBulletFrequency2 = mainGameData.readDataForLevel(1,3,8);
+		planeBulletSpeed1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame,3,5);
+		planeBulletSpeed2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame,3,10);
+		planeBulletSpeed3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame,3,16);
+		planeBulletFrequency1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame,3,3);
+		planeBulletFrequency2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame,3,8);
 	}
 
 	//初始化小球

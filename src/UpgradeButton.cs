@@ -66,7 +66,7 @@ public class UpgradeButton : MonoBehaviour {
 			if (plevel < 13 ) {
 				this.GetComponent<Button>().interactable = true;
 				this.GetComponent<Image>().sprite = upgradeSprite;
-				costText = mainGameData.readDataForLevel (1, 1, 17);
+				costText = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 1, 17);
 				unlockText.text = LocalizationPlugin.getLocalString("Upgrade");
 				upgradeCoinsText.gameObject.SetActive (true);
 				upgradeCoinsText.text = "" + costText;
@@ -95,7 +95,7 @@ public class UpgradeButton : MonoBehaviour {
 				if (plevel < 13 ) {
 					this.GetComponent<Button>().interactable = true;
 					this.GetComponent<Image>().sprite = upgradeSprite;
-					costText = mainGameData.readDataForLevel (1, 2, 17);
+					costText = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 2, 17);
 					unlockText.text = LocalizationPlugin.getLocalString("Upgrade");
 					upgradeCoinsText.gameObject.SetActive (true);
 					upgradeCoinsText.text = "" + costText;
@@ -124,7 +124,7 @@ public class UpgradeButton : MonoBehaviour {
 				if (plevel < 13 ) {
 					this.GetComponent<Button>().interactable = true;
 					this.GetComponent<Image>().sprite = upgradeSprite;
-					costText = mainGameData.readDataForLevel (1, 3, 17);
+					costText = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 3, 17);
 					unlockText.text = LocalizationPlugin.getLocalString("Upgrade");
 					upgradeCoinsText.gameObject.SetActive (true);
 					upgradeCoinsText.text = "" + costText;

@@ -105,11 +105,11 @@ public class GameTests : Play {
 		beginHolding(540, 400);
 		untouchable();
 		GameDataController gameData = Camera.main.GetComponent<GameDataController>();
-		float firstStageHealth = gameData.readDataForLevel(2, 1, (int)MinionAttribute.HP);
+		float firstStageHealth = gameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.HP);
 		wait(61);
 		Assert.InRange(int.Parse(text("CurrentMilesText")), 60, 62);
-		Assert.Equal(gameData.minion1Data[(int)MinionAttribute.HP, 1], gameData.readDataForLevel(2, 1, (int)MinionAttribute.HP));
-		Assert.True(gameData.readDataForLevel(2, 1, (int)MinionAttribute.HP) > firstStageHealth);
+		Assert.Equal(gameData.minion1Data[(int)MinionAttribute.HP, 1], gameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.HP));
+		Assert.True(gameData.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.HP) > firstStageHealth);
 	}
 
 	[Fact]

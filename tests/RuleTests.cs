@@ -54,8 +54,8 @@ public class RuleTests : Play {
 	public void stageFollowsTheMiles(string miles, int stage){
 		startGame();
 		find("CurrentMilesText").GetComponent<Text>().text = miles;
-		Assert.Equal(gameData().levelData[(int)LevelAttribute.SpawnTime, stage], gameData().readDataForLevel(4, 1, (int)LevelAttribute.SpawnTime));
-		Assert.Equal(gameData().boss1Data[(int)BossAttribute.HP, stage], gameData().readDataForLevel(3, 1, (int)BossAttribute.HP));
+		Assert.Equal(gameData().levelData[(int)LevelAttribute.SpawnTime, stage], gameData().readDataForLevel((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.SpawnTime));
+		Assert.Equal(gameData().boss1Data[(int)BossAttribute.HP, stage], gameData().readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.HP));
 	}
 
 	[Fact]
@@ -69,14 +69,14 @@ public class RuleTests : Play {
 		early.minionCSV = gameData().minionCSV;
 		early.currentMiles = gameData().currentMiles;
 		obj.SetActive(true);
-		Assert.Equal(early.plane1Data[17, 0], early.readDataForLevel(1, 1, 17));
-		Assert.Equal(early.minion1Data[(int)MinionAttribute.HP, 0], early.readDataForLevel(2, 1, (int)MinionAttribute.HP));
+		Assert.Equal(early.plane1Data[17, 0], early.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 17));
+		Assert.Equal(early.minion1Data[(int)MinionAttribute.HP, 0], early.readDataForLevel((int)GameDataFile.MinionInGame, 1, (int)MinionAttribute.HP));
 		PlayerPrefs.SetInt("PLANE_1_LEVEL", 0);
-		Assert.Equal(0f, gameData().readDataForLevel(1, 1, 17));
+		Assert.Equal(0f, gameData().readDataForLevel((int)GameDataFile.PlaneInGame, 1, 17));
 		// A plane not bought yet shows its top level.
-		Assert.Equal(gameData().plane2Data[17, 12], gameData().readDataForLevel(1, 2, 17));
+		Assert.Equal(gameData().plane2Data[17, 12], gameData().readDataForLevel((int)GameDataFile.PlaneInGame, 2, 17));
 		PlayerPrefs.SetInt("PLANE_3_LEVEL", 4);
-		Assert.Equal(gameData().plane3Data[17, 3], gameData().readDataForLevel(1, 3, 17));
+		Assert.Equal(gameData().plane3Data[17, 3], gameData().readDataForLevel((int)GameDataFile.PlaneInGame, 3, 17));
 	}
 
 	[Theory]
