@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CloudsMove : MonoBehaviour
 {
-    private int children = 3, lastBNo;
+    private int children = 3, lastRandomY;
     private GameObject[] cloudsChildren;
     private Vector2 screenRightTopPoint;
     private float cloud1Speed = 0.5f, cloud2Speed = 0.6f, cloud3Speed = 0.9f;
@@ -58,12 +58,12 @@ public class CloudsMove : MonoBehaviour
         // E.g. top y 7.5 gives ceilHalf 2, so randomY is -2..0.
         int ceilHalf = (int)(screenRightTopPoint.y / 3f);
         int randomY = UnityEngine.Random.Range(-ceilHalf, ceilHalf - 1);
-        // lastBNo starts at 0 and this runs once, so only 0 is bumped to 1.
-        if (randomY == lastBNo) 
+        // lastRandomY starts at 0 and this runs once, so only 0 is bumped to 1.
+        if (randomY == lastRandomY) 
         {
             randomY += 1;
         }
-        lastBNo = randomY;
+        lastRandomY = randomY;
         for (int i = 0; i < children; i++) 
         {
             float randomX = UnityEngine.Random.Range(2, 5);

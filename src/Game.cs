@@ -17,13 +17,13 @@ public class Game : MonoBehaviour {
 	public GameObject minion5;
 		
 	private int numOfMinionsOneKinds = 30;
-	private int lastBNo;
+	private int lastXNo;
 	/// <summary>
 	/// Cumulative thresholds on a 0-99 roll, read per spawn from level data; see randomSetNum.
 	/// </summary>
 	private float showRate1,showRate2,showRate3,showRate4,showRate5;			//刷新怪物概率
 	private float spawnTime;													//刷新怪物的时间
-	private float bossShowThrehold;												//boss刷新的时间
+	private float bossShowThreshold;												//boss刷新的时间
 	private int bossOrder;														//boss刷新次序																		
 	private bool isBossReady;													//boss准备好
 	private bool oneTime;														//one time
@@ -61,7 +61,7 @@ public class Game : MonoBehaviour {
 		initEnemies ();
 		// The first boss comes 30 s after lastBossTime (0 at start), and every later one 60 s
 		// after the previous boss dies.
-		bossShowThrehold = 30;
+		bossShowThreshold = 30;
 		Bosses = new ArrayList();
 		isBossReady = false;
 		oneTime = false;
@@ -114,18 +114,18 @@ public class Game : MonoBehaviour {
 					int newXNo = Random.Range(-halfHorizon, halfHorizon - 1);
 					// Stepping one column over stops two minions in a row from stacking in the
 					// same column.
-					if(newXNo == lastBNo)
+					if(newXNo == lastXNo)
 					{
 						newXNo += 1;
 					}
-					lastBNo = newXNo;
+					lastXNo = newXNo;
 					float Xposition = newXNo * 2.6f + 1;													
 					float Yposition = Random.Range (0.0f, 2.0f) + screenRightTopPoint.y;					
 					
 					//随机一个数5(包括几率--很高的)
-					int nNum = randomSetNum(Random.Range(0,100));
+					int setNo = randomSetNum(Random.Range(0,100));
 					//从随机数选择怪物集合
-					ArrayList theMinionSet = chooseMinionSet (nNum);
+					ArrayList theMinionSet = chooseMinionSet (setNo);
 					//从集合里面取出第一个怪物
 					GameObject newMinion = theMinionSet[0] as GameObject;
 					//给怪物定位置
@@ -136,9 +136,9 @@ public class Game : MonoBehaviour {
 					newMinion.SetActive(true);
 					
 					//在原来的集合删除该怪物
-					removeUsedMinionFromSet (nNum);
+					removeUsedMinionFromSet (setNo);
 					//将怪物重新放回原来集合
-					StartCoroutine(restoreMinion (nNum, newMinion, 1.0f));
+					StartCoroutine(restoreMinion (setNo, newMinion, 1.0f));
 					
 					chooseSpawnTime ();
 					// When the boss is due, the minion chain ends here and only the boss kill
@@ -171,7 +171,7 @@ public class Game : MonoBehaviour {
 			isBossReady = false;
 			oneTime = false;
 			// Later bosses need 60 s from the previous boss kill.
-			bossShowThrehold = 60;
+			bossShowThreshold = 60;
 			
 			StartCoroutine(restoreBoss (newBoss, 3.0f));
 
@@ -181,7 +181,7 @@ public class Game : MonoBehaviour {
 	//是否刷新boss
 	private void checkIfBossReady()
 	{
-		if (Time.time > lastBossTime + bossShowThrehold) {
+		if (Time.time > lastBossTime + bossShowThreshold) {
 			isBossReady = true;
 		}
 	}
@@ -260,23 +260,23 @@ public class Game : MonoBehaviour {
 		return theMinionSet;
 	}
 	
-	private int randomSetNum(int um)
+	private int randomSetNum(int roll)
 	{
 		chooseShowMinionRate ();
 		int theSetIndex = 0;
 		
 		// Tested smallest first, so rates must rise from showRate5 to showRate1. A roll at or
 		// above showRate1 falls back to set 0.
-		if (um < showRate5) {
+		if (roll < showRate5) {
 			theSetIndex = 4;
-		} else if(um < showRate4)
+		} else if(roll < showRate4)
 		{
 			theSetIndex = 3;
-		}else if(um < showRate3){
+		}else if(roll < showRate3){
 			theSetIndex = 2;
-		}else if(um < showRate2){
+		}else if(roll < showRate2){
 			theSetIndex = 1;
-		}else if(um < showRate1){
+		}else if(roll < showRate1){
 			theSetIndex = 0;
 		}
 		
@@ -293,10 +293,10 @@ public class Game : MonoBehaviour {
 	}
 	
 	private void chooseSpawnTime(){
-		// Spawn delay is a plus a random 0 to b seconds.
-		float a = mainGameData.readDataForLevel ((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.SpawnTime);
-		float b = mainGameData.readDataForLevel ((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.RandomSpawnTime);
-		spawnTime = a + Random.Range (0.0f, b);
+		// Spawn delay is baseTime plus a random 0 to randomTime seconds.
+		float baseTime = mainGameData.readDataForLevel ((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.SpawnTime);
+		float randomTime = mainGameData.readDataForLevel ((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.RandomSpawnTime);
+		spawnTime = baseTime + Random.Range (0.0f, randomTime);
 	}
 	
 	private void initAndRandomBoss(int nBoss)

@@ -141,12 +141,12 @@ public class GameDataController : MonoBehaviour {
     }
 
     /// <summary>
-    /// mName selects the table (1 plane, 2 minion, 3 boss, 4 stage) and nKind selects the entry
+    /// dataFile selects the table (1 plane, 2 minion, 3 boss, 4 stage) and kind selects the entry
     /// within it; an unmatched pair returns 0.
     /// </summary>
-    public float readDataForLevel(int mName, int nKind, int mAttribute)
+    public float readDataForLevel(int dataFile, int kind, int attribute)
     {
-        float enemyData = 0;
+        float data = 0;
         int plane1Level = PlayerPrefs.GetInt("PLANE_1_LEVEL");
         int plane2Level = PlayerPrefs.GetInt("PLANE_2_LEVEL");
         int plane3Level = PlayerPrefs.GetInt("PLANE_3_LEVEL");
@@ -156,18 +156,18 @@ public class GameDataController : MonoBehaviour {
         {
             chooseGameLevel();
         }
-        if (mName == (int)GameDataFile.PlaneInGame)
+        if (dataFile == (int)GameDataFile.PlaneInGame)
         {
-            if (nKind == 1)
+            if (kind == 1)
             {
                 // A saved plane 1 level of 0 returns 0 instead of reading column -1.
                 if (plane1Level == 0)
                 {
-                    return enemyData;
+                    return data;
                 }
-                enemyData = plane1Data[mAttribute, plane1Level - 1];
+                data = plane1Data[attribute, plane1Level - 1];
             }
-            else if (nKind == 2)
+            else if (kind == 2)
             {
                 // An unset level for plane 2 reads the top column, level 13, so an unbought plane
                 // shows its maximum stats.
@@ -175,63 +175,63 @@ public class GameDataController : MonoBehaviour {
                 {
                     plane2Level = 13;
                 }
-                enemyData = plane2Data[mAttribute, plane2Level - 1];
+                data = plane2Data[attribute, plane2Level - 1];
             }
-            else if (nKind == 3)
+            else if (kind == 3)
             {
                 if (plane3Level == 0)
                 {
                     plane3Level = 13;
                 }
-                enemyData = plane3Data[mAttribute, plane3Level - 1];
+                data = plane3Data[attribute, plane3Level - 1];
             }
         }
-        else if (mName == (int)GameDataFile.MinionInGame)
+        else if (dataFile == (int)GameDataFile.MinionInGame)
         {
-            if (nKind == 1)
+            if (kind == 1)
             {
-                enemyData = minion1Data[mAttribute, nLevel];
+                data = minion1Data[attribute, nLevel];
             }
-            else if (nKind == 2)
+            else if (kind == 2)
             {
-                enemyData = minion2Data[mAttribute, nLevel];
+                data = minion2Data[attribute, nLevel];
             }
-            else if (nKind == 3)
+            else if (kind == 3)
             {
-                enemyData = minion3Data[mAttribute, nLevel];
+                data = minion3Data[attribute, nLevel];
             }
-            else if (nKind == 4)
+            else if (kind == 4)
             {
-                enemyData = minion4Data[mAttribute, nLevel];
+                data = minion4Data[attribute, nLevel];
             }
-            else if (nKind == 5)
+            else if (kind == 5)
             {
-                enemyData = minion5Data[mAttribute, nLevel];
+                data = minion5Data[attribute, nLevel];
             }
         }
-        else if(mName == (int)GameDataFile.BossInGame)
+        else if(dataFile == (int)GameDataFile.BossInGame)
         {
-            if (nKind == 1)
+            if (kind == 1)
             {
-                enemyData = boss1Data[mAttribute, nLevel];
+                data = boss1Data[attribute, nLevel];
             }
-            else if(nKind == 2)
+            else if(kind == 2)
             {
-                enemyData = boss2Data[mAttribute, nLevel];
+                data = boss2Data[attribute, nLevel];
             }
-            else if(nKind == 3)
+            else if(kind == 3)
             {
-                enemyData = boss3Data[mAttribute, nLevel];
+                data = boss3Data[attribute, nLevel];
             }
         }
-        else if(mName == (int)GameDataFile.LevelInGame)
+        else if(dataFile == (int)GameDataFile.LevelInGame)
         {
-            if(nKind == 1)
+            if(kind == 1)
             {
-                enemyData = levelData[mAttribute, nLevel];
+                data = levelData[attribute, nLevel];
             }
         }
-        return enemyData;
+        return data;
     }
 
     /// <summary>

@@ -50,43 +50,43 @@ public class GameDataForMenu : MonoBehaviour
         }
     }
 
-    public float readDataForLevel(int mName, int nKind, int mAttribute)
+    public float readDataForLevel(int dataFile, int kind, int attribute)
     {
-        float enemyData = 0;
+        float data = 0;
         int plane1Level = PlayerPrefs.GetInt("PLANE_1_LEVEL");
         int plane2Level = PlayerPrefs.GetInt("PLANE_2_LEVEL");
         int plane3Level = PlayerPrefs.GetInt("PLANE_3_LEVEL");
-        if (mName == (int)GameDataFile.PlaneInGame)
+        if (dataFile == (int)GameDataFile.PlaneInGame)
         {
-            if (nKind == 1)
+            if (kind == 1)
             {
                 // Same level rules as the game-side lookup: 0 returns 0 for plane 1, and 0 maps to
                 // level 13 for planes 2 and 3.
                 if (plane1Level == 0) 
                 {
-                    return enemyData;
+                    return data;
                 }
-                enemyData = plane1Data[mAttribute, plane1Level - 1];
+                data = plane1Data[attribute, plane1Level - 1];
             }
-            else if (nKind == 2)
+            else if (kind == 2)
             {
                 if (plane2Level == 0)
                 {
                     plane2Level = 13;
                 }
-                enemyData = plane2Data[mAttribute, plane2Level - 1];
+                data = plane2Data[attribute, plane2Level - 1];
             }
-            else if (nKind == 3)
+            else if (kind == 3)
             {
                 if (plane3Level == 0)
                 {
                     plane3Level = 13;
                 }
-                enemyData = plane3Data[mAttribute, plane3Level - 1];
+                data = plane3Data[attribute, plane3Level - 1];
             }
         }
 
-        return enemyData;
+        return data;
     }
 
 }

@@ -8,13 +8,13 @@ public class GiftButton : MonoBehaviour {
 
 	public GameObject giftPanel;
 
-	private int upgradeTime;
+	private int cooldownTime;
 	private int waitTime;
 
 	// Use this for initialization
 	void Start () {
 		// Cooldown is 72000 seconds, twenty hours.
-		upgradeTime = 60 * 60 * 20;
+		cooldownTime = 60 * 60 * 20;
 		waitTime = PlayerPrefs.GetInt ("WAITING_TIME");
 		showTimer (waitTime);
 		// Ticks once a second, starting at once, to count down and save the remaining wait.
@@ -28,7 +28,7 @@ public class GiftButton : MonoBehaviour {
     public void onClick(){
 		PlayerPrefs.SetInt ("GIFT_OPTION", 0);
 		giftPanel.SetActive (true);
-		PlayerPrefs.SetInt ("WAITING_TIME", upgradeTime);
+		PlayerPrefs.SetInt ("WAITING_TIME", cooldownTime);
 		refreshGiftButton ();
 		FlurryPlugin.logEvent ("Gift Button");
 	}
@@ -45,7 +45,7 @@ public class GiftButton : MonoBehaviour {
 		waitTime = PlayerPrefs.GetInt ("WAITING_TIME");
 		if (waitTime > 1) {
 			// A gap of at least the full cooldown ends the wait outright, whatever remains.
-			if (passTime >= upgradeTime) {
+			if (passTime >= cooldownTime) {
 				waitTime = 0;
 			} else {
 				// Can go negative when the gap exceeds the wait; showTimer treats any value below
@@ -77,9 +77,9 @@ public class GiftButton : MonoBehaviour {
 			this.GetComponent<Image> ().sprite = giftWaitingSprite;
 			this.transform.GetChild (0).gameObject.SetActive (true);
 			int hour = wTime / 3600;
-			int minite = (wTime % 3600) / 60;
+			int minute = (wTime % 3600) / 60;
 			int second = (wTime % 3600) % 60;
-			waitTimeText.text = string.Format ("{0:00}:{1:00}:{2:00}", hour, minite, second);
+			waitTimeText.text = string.Format ("{0:00}:{1:00}:{2:00}", hour, minute, second);
 		}
 	}
 

@@ -8,7 +8,7 @@ public class UnityAdsButton : MonoBehaviour {
 
 	public GameObject giftPanel;
 
-	private int upgradeTime;
+	private int cooldownTime;
 	private int waitTime;
 
 	string zoneId;
@@ -16,7 +16,7 @@ public class UnityAdsButton : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Cooldown between video gifts is 3600 seconds.
-		upgradeTime = 60 * 60; 
+		cooldownTime = 60 * 60; 
 		zoneId = "rewardedVideo";
 
 		refreshButton ();
@@ -88,7 +88,7 @@ public class UnityAdsButton : MonoBehaviour {
 	private void refreshButton(){
 		int lastAdsTime = PlayerPrefs.GetInt ("LAST_ADS_SHOW_TIME");
 		int passTime = getNow () - lastAdsTime;
-		if (passTime > upgradeTime) {
+		if (passTime > cooldownTime) {
 			refreshADS ();
 		} else {
 			GetComponent<UnityEngine.UI.Button> ().interactable = false;

@@ -25,9 +25,9 @@ public class UpgradeButton : MonoBehaviour {
 	private int currentCoins;
 	
 	/// <summary>
-	/// Despite the name this holds the price in coins; it is cast to int when coins are taken off.
+	/// The price in coins; it is cast to int when coins are taken off.
 	/// </summary>
-	private float costText;
+	private float cost;
 	private GameObject cursorImage;
 	private GameDataForMenu mainGameData;
 	
@@ -47,7 +47,7 @@ public class UpgradeButton : MonoBehaviour {
 	public void onClick()
 	{
 		currentCoins = PlayerPrefs.GetInt ("CURRENT_COINS");
-		if (currentCoins >= costText) {
+		if (currentCoins >= cost) {
 			// Must run before showUpgradeCoins so the button shows the next level's price, not the
 			// one just paid.
 			upgradePlanes ();
@@ -66,10 +66,10 @@ public class UpgradeButton : MonoBehaviour {
 			if (plevel < 13 ) {
 				this.GetComponent<Button>().interactable = true;
 				this.GetComponent<Image>().sprite = upgradeSprite;
-				costText = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 1, 17);
+				cost = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 1, 17);
 				unlockText.text = LocalizationPlugin.getLocalString("Upgrade");
 				upgradeCoinsText.gameObject.SetActive (true);
-				upgradeCoinsText.text = "" + costText;
+				upgradeCoinsText.text = "" + cost;
 			} else {
 				cursorImage.gameObject.SetActive (false);
 				upgradeCoinsText.gameObject.SetActive (false);
@@ -84,21 +84,21 @@ public class UpgradeButton : MonoBehaviour {
 			if (plevel == 0){
 				this.GetComponent<Button>().interactable = true;
 				this.GetComponent<Image>().sprite = upgradeSprite;
-				costText = 50000;
+				cost = 50000;
 				startPriceButton.SetActive(true);
-				startPriceButton.transform.GetChild(0).GetComponent<Text>().text = "" + costText;
+				startPriceButton.transform.GetChild(0).GetComponent<Text>().text = "" + cost;
 				unlockText.text = LocalizationPlugin.getLocalString("Unlock");
 				upgradeCoinsText.gameObject.SetActive (true);
-				upgradeCoinsText.text = "" + costText;
+				upgradeCoinsText.text = "" + cost;
 			} else {
 				startPriceButton.SetActive(false);
 				if (plevel < 13 ) {
 					this.GetComponent<Button>().interactable = true;
 					this.GetComponent<Image>().sprite = upgradeSprite;
-					costText = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 2, 17);
+					cost = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 2, 17);
 					unlockText.text = LocalizationPlugin.getLocalString("Upgrade");
 					upgradeCoinsText.gameObject.SetActive (true);
-					upgradeCoinsText.text = "" + costText;
+					upgradeCoinsText.text = "" + cost;
 				} else {
 					cursorImage.gameObject.SetActive (false);
 					upgradeCoinsText.gameObject.SetActive (false);
@@ -113,21 +113,21 @@ public class UpgradeButton : MonoBehaviour {
 			if (plevel == 0){
 				this.GetComponent<Button>().interactable = true;
 				this.GetComponent<Image>().sprite = upgradeSprite;
-				costText = 100000;
+				cost = 100000;
 				startPriceButton.SetActive(true);
-				startPriceButton.transform.GetChild(0).GetComponent<Text>().text = "" + costText;
+				startPriceButton.transform.GetChild(0).GetComponent<Text>().text = "" + cost;
 				unlockText.text = LocalizationPlugin.getLocalString("Unlock");
 				upgradeCoinsText.gameObject.SetActive (true);
-				upgradeCoinsText.text = "" + costText;
+				upgradeCoinsText.text = "" + cost;
 			} else {
 				startPriceButton.SetActive(false);
 				if (plevel < 13 ) {
 					this.GetComponent<Button>().interactable = true;
 					this.GetComponent<Image>().sprite = upgradeSprite;
-					costText = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 3, 17);
+					cost = mainGameData.readDataForLevel ((int)GameDataFile.PlaneInGame, 3, 17);
 					unlockText.text = LocalizationPlugin.getLocalString("Upgrade");
 					upgradeCoinsText.gameObject.SetActive (true);
-					upgradeCoinsText.text = "" + costText;
+					upgradeCoinsText.text = "" + cost;
 				} else {
 					cursorImage.gameObject.SetActive (false);
 					upgradeCoinsText.gameObject.SetActive (false);
@@ -137,7 +137,7 @@ public class UpgradeButton : MonoBehaviour {
 			}
 			levelText.text = "" + plevel;
 		}
-		// Runs last because it needs the plevel and costText set above.
+		// Runs last because it needs the plevel and cost set above.
 		showCursor ();	
 	}
 	
@@ -147,7 +147,7 @@ public class UpgradeButton : MonoBehaviour {
 	private void showCursor()
 	{
 		if (plevel < 13) {
-			if(currentCoins >= costText){
+			if(currentCoins >= cost){
 				cursorImage.SetActive(true);
 			}
 			else{
@@ -175,7 +175,7 @@ public class UpgradeButton : MonoBehaviour {
 				plevel ++;
 				upgradeSound.Play ();
 				planes [0].GetComponent<ImagePlane1>().showAttackEffect1();
-				currentCoins = currentCoins - (int)costText;
+				currentCoins = currentCoins - (int)cost;
 				PlayerPrefs.SetInt ("CURRENT_COINS", currentCoins);
 				this.CoinsText.text = "" + currentCoins;
 			} else {
@@ -192,7 +192,7 @@ public class UpgradeButton : MonoBehaviour {
 				plevel  = 1;
 				buyPlaneSound.Play ();
 				planes [1].GetComponent<ImagePlane2>().showAttackEffect2();
-				currentCoins = currentCoins - (int)costText;
+				currentCoins = currentCoins - (int)cost;
 				PlayerPrefs.SetInt ("CURRENT_COINS", currentCoins);
 				this.CoinsText.text = "" + currentCoins;
 				FlurryPlugin.logEvent ("UNLOCK_PLANE2");
@@ -201,7 +201,7 @@ public class UpgradeButton : MonoBehaviour {
 				plevel ++;
 				upgradeSound.Play ();
 				planes [1].GetComponent<ImagePlane2>().showAttackEffect2();
-				currentCoins = currentCoins - (int)costText;
+				currentCoins = currentCoins - (int)cost;
 				PlayerPrefs.SetInt ("CURRENT_COINS", currentCoins);
 				this.CoinsText.text = "" + currentCoins;
 				FlurryPlugin.logEventWithParameter ("UPGRADE_PLANE2", "" + plevel);
@@ -215,7 +215,7 @@ public class UpgradeButton : MonoBehaviour {
 				plevel  = 1;
 				buyPlaneSound.Play ();
 				planes [2].GetComponent<ImagePlane3>().showAttackEffect3();
-				currentCoins = currentCoins - (int)costText;
+				currentCoins = currentCoins - (int)cost;
 				PlayerPrefs.SetInt ("CURRENT_COINS", currentCoins);
 				this.CoinsText.text = "" + currentCoins;
 				FlurryPlugin.logEvent ("UNLOCK_PLANE3");
@@ -224,7 +224,7 @@ public class UpgradeButton : MonoBehaviour {
 				plevel ++;
 				upgradeSound.Play ();
 				planes [2].GetComponent<ImagePlane3>().showAttackEffect3();
-				currentCoins = currentCoins - (int)costText;
+				currentCoins = currentCoins - (int)cost;
 				PlayerPrefs.SetInt ("CURRENT_COINS", currentCoins);
 				this.CoinsText.text = "" + currentCoins;
 				FlurryPlugin.logEventWithParameter ("UPGRADE_PLANE3", "" + plevel);
