@@ -225,28 +225,28 @@ public class Boss1 : MonoBehaviour {
 
         // Fires two bullets on each side, 1.5 and 2.5 units out from the centre, as many of the
         // 4 as the pool holds.
-        int bossTwoSelfCount = 2;
+        int bossTwoSideCount = 2;
 
-        for (int i = 0; i < bossTwoSelfCount && bossBullets2.Count > 0; i++)
+        for (int i = 0; i < bossTwoSideCount && bossBullets2.Count > 0; i++)
         {
             GameObject bossBullet = bossBullets2[0] as GameObject;
-            Vector3 bossBulletPosi = new Vector3(transform.position.x + 1.5f + i * 1f, transform.position.y - 1.5f, 0f);
-            findPlayerDirection(bossBulletPosi);
+            Vector3 bossBulletPosition = new Vector3(transform.position.x + 1.5f + i * 1f, transform.position.y - 1.5f, 0f);
+            findPlayerDirection(bossBulletPosition);
             bossBullet.transform.rotation = Quaternion.Euler(0, 0, rotAngular);
-            bossBullet.transform.position = bossBulletPosi;
+            bossBullet.transform.position = bossBulletPosition;
             bossBullet.transform.SetParent(bossCharger2.transform.parent);
             bossBullet.SetActive(true);
             bossBullet.GetComponent<BulletGeneral>().bulletSpeed = bulletSpeed2;
             bossBullets2.Remove(bossBullet);
             bossCharger2.GetComponent<BossCharger2>().restoreBossCharger2(bossBullet, 0.3f);
         }
-        for (int i = 0; i < bossTwoSelfCount && bossBullets2.Count > 0; i++)
+        for (int i = 0; i < bossTwoSideCount && bossBullets2.Count > 0; i++)
         {
             GameObject bossBullet = bossBullets2[0] as GameObject;
-            Vector3 bossBulletPosi = new Vector3(transform.position.x - 1.5f - i * 1f, transform.position.y - 1.5f, 0f);
-            findPlayerDirection(bossBulletPosi);
+            Vector3 bossBulletPosition = new Vector3(transform.position.x - 1.5f - i * 1f, transform.position.y - 1.5f, 0f);
+            findPlayerDirection(bossBulletPosition);
             bossBullet.transform.rotation = Quaternion.Euler(0, 0, rotAngular);
-            bossBullet.transform.position = bossBulletPosi;
+            bossBullet.transform.position = bossBulletPosition;
             bossBullet.transform.SetParent(bossCharger2.transform.parent);
             bossBullet.SetActive(true);
             bossBullet.GetComponent<BulletGeneral>().bulletSpeed = bulletSpeed2;
@@ -264,7 +264,7 @@ public class Boss1 : MonoBehaviour {
     /// Leaves rotAngular as it was when the boss is at or below the player, so those shots reuse
     /// the last aim.
     /// </summary>
-    void findPlayerDirection(Vector3 bu)
+    void findPlayerDirection(Vector3 bulletPosition)
     {
         if(PlayerPrefs.GetInt("IS_PLAYER_DESTROY") == 1)
         {
@@ -273,11 +273,11 @@ public class Boss1 : MonoBehaviour {
         }
         else if (transform.position.y > playerPlane.transform.position.y)
         {
-            float speedX = playerPlane.transform.position.x - bu.x;
-            float speedY = playerPlane.transform.position.y - bu.y;
+            float xOffset = playerPlane.transform.position.x - bulletPosition.x;
+            float yOffset = playerPlane.transform.position.y - bulletPosition.y;
             // The 90 degree offset lines up a sprite facing up with the direction toward the
             // player.
-            rotAngular = Mathf.Atan2(speedY, speedX) * Mathf.Rad2Deg + 90;
+            rotAngular = Mathf.Atan2(yOffset, xOffset) * Mathf.Rad2Deg + 90;
         }
     }
 

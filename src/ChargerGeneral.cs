@@ -10,36 +10,36 @@ public class ChargerGeneral : MonoBehaviour {
 	private ArrayList charger = new ArrayList();
 
 	//初始化子弹冲洗
-	public ArrayList initCharger(int co, GameObject bu, Transform pa, Vector3 di)
+	public ArrayList initCharger(int count, GameObject bullet, Transform parent, Vector3 direction)
 	{
-		for (int i = 0; i < co; i++) {
-			GameObject theBullet = Instantiate(bu);
-			theBullet.transform.SetParent(pa);
+		for (int i = 0; i < count; i++) {
+			GameObject theBullet = Instantiate(bullet);
+			theBullet.transform.SetParent(parent);
 			theBullet.transform.localScale = new Vector3(8f, 8f, 1f);
-			theBullet.GetComponent<BulletGeneral>().bulletDirection = di;
+			theBullet.GetComponent<BulletGeneral>().bulletDirection = direction;
 			charger.Add(theBullet);
 		}
 		return charger;
 	}
 	
 	//把子弹放置重新放入charger并设置到原来父容器，把单词释放次序也设置到数组最后
-	public void restoreBullet(GameObject obj, float time, ArrayList ar, Transform pa)
+	public void restoreBullet(GameObject obj, float time, ArrayList pool, Transform parent)
 	{
-		obj.transform.SetParent(pa);
-		ar.Add(obj);
+		obj.transform.SetParent(parent);
+		pool.Add(obj);
 	}
 
 	/// <summary>
 	/// Waits until the bullet is inactive, checking again every 0.3 s, then hands it back to the
 	/// pool.
 	/// </summary>
-	public IEnumerator restoreEnemyBullet(GameObject obj, float time, ArrayList ar, Transform pa)
+	public IEnumerator restoreEnemyBullet(GameObject obj, float time, ArrayList pool, Transform parent)
 	{
 		yield return new WaitForSeconds(time > 0 ? time : 0);
 		if (obj.activeSelf == false) {
-			restoreBullet(obj, time, ar, pa);
+			restoreBullet(obj, time, pool, parent);
 		} else {
-			StartCoroutine(restoreEnemyBullet(obj, 0.3f, ar, pa));
+			StartCoroutine(restoreEnemyBullet(obj, 0.3f, pool, parent));
 		}
 	}
 

@@ -103,14 +103,14 @@ public class CoinsGeneral : MonoBehaviour {
 	}
 	
 	//初始化硬币容器
-	private ArrayList initCharger(int co, GameObject bu, Transform pa)
+	private ArrayList initCharger(int count, GameObject coin, Transform parent)
 	{
 		// Unlike ChargerGeneral, each call gets its own fresh list, so the pools stay separate.
 		ArrayList charger = new ArrayList();
-		for (int i = 0; i < co; i++) {
-			GameObject theBullet = Instantiate(bu);
-			theBullet.transform.SetParent(pa);
-			charger.Add(theBullet);
+		for (int i = 0; i < count; i++) {
+			GameObject theCoin = Instantiate(coin);
+			theCoin.transform.SetParent(parent);
+			charger.Add(theCoin);
 		}
 		return charger;
 	}	

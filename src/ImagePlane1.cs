@@ -27,7 +27,7 @@ public class ImagePlane1 : MonoBehaviour {
 
     private float p1B1Speed1;
     private float p1B2Speed2;
-    private float p1B2Speed3;
+    private float p1B3Speed3;
 
     private float p1B1Frequency1;
     private float p1B3Frequency3;
@@ -40,7 +40,7 @@ public class ImagePlane1 : MonoBehaviour {
 
     private GameDataForMenu mainGameData;
 
-    private float timeControll;
+    private float timeControl;
 
     void Awake()
     {
@@ -58,7 +58,7 @@ public class ImagePlane1 : MonoBehaviour {
         chooseBulletAttribute();
         initBullets();
 
-        timeControll = 2.0f;
+        timeControl = 2.0f;
 
         isSkilling1 = false;
         skillEffect.Stop();
@@ -67,8 +67,8 @@ public class ImagePlane1 : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Flips between skill mode and normal mode each time timeControll seconds pass.
-        if (Time.time > lastTime1 + timeControll)
+        // Flips between skill mode and normal mode each time timeControl seconds pass.
+        if (Time.time > lastTime1 + timeControl)
         {
             if (isSkilling1)
             {
@@ -186,7 +186,7 @@ public class ImagePlane1 : MonoBehaviour {
 
             planeBullet3.transform.position = new Vector3(transform.position.x - (BulletsForAttack3 - 1) * bulletsDistance3 / 2 + j * bulletsDistance3, transform.position.y + 0.6f, 0);
             planeBullet3.SetActive(true);
-            planeBullet3.GetComponent<B1>().bSpeed = p1B2Speed3 * speedRatio;
+            planeBullet3.GetComponent<B1>().bSpeed = p1B3Speed3 * speedRatio;
             planeBullet3.GetComponent<B1>().bDirection = Vector3.up;
             planeBullets3.Remove(planeBullet3);
 
@@ -348,7 +348,7 @@ public class ImagePlane1 : MonoBehaviour {
     {
         p1B1Speed1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 5);
         p1B2Speed2 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 10);
-        p1B2Speed3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 16);
+        p1B3Speed3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 16);
 
         p1B1Frequency1 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 3);
         p1B3Frequency3 = mainGameData.readDataForLevel((int)GameDataFile.PlaneInGame, 1, 14);

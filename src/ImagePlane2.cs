@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Menu preview for the second plane: repeats a fan of normal shots and, every timeControll
+/// Menu preview for the second plane: repeats a fan of normal shots and, every timeControl
 /// seconds, swaps to a ring of darts until the next switch.
 /// </summary>
 public class ImagePlane2 : MonoBehaviour {
@@ -34,16 +34,16 @@ public class ImagePlane2 : MonoBehaviour {
 		chooseBulletAttribute ();
 		initBullets ();
 		rearrangeSkillDart ();
-		timeControll = 2;
+		timeControl = 2;
 		isSkilling2 = false;
 		skillEffect.Stop ();
 	}
 
-	float timeControll;
+	float timeControl;
 	void Update () {
-		// Flips between normal fire and skill every timeControll seconds. lastTime2 is reset to
+		// Flips between normal fire and skill every timeControl seconds. lastTime2 is reset to
 		// now rather than advanced, so a long pause yields one flip, not a burst of them.
-		if (Time.time > lastTime2 + timeControll) {// avoid too large time gap (when switching worlds)
+		if (Time.time > lastTime2 + timeControl) {// avoid too large time gap (when switching worlds)
 			if (isSkilling2) {
 				isSkilling2 = false;
 				lastTime2 = Time.time;

@@ -57,17 +57,17 @@ public class ImagePlane3 : MonoBehaviour {
 		skillBullet3 = new GameObject[5];
 		initBullets ();
 
-		timeControll = 2;
+		timeControl = 2;
 		isSkilling3 = false;
 		skillEffect.Stop ();
 	}
 
-	float timeControll;
+	float timeControl;
 	void Update () {
 
 		// Same two-second toggle as the other preview; resetting to now means a long pause causes
 		// only one switch.
-		if (Time.time > lastTime3 + timeControll) {// avoid too large time gap (when switching worlds)
+		if (Time.time > lastTime3 + timeControl) {// avoid too large time gap (when switching worlds)
 			if (isSkilling3) {
 				isSkilling3 = false;
 				lastTime3 = Time.time;

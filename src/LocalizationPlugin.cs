@@ -49,7 +49,7 @@ public class LocalizationPlugin : MonoBehaviour {
 		foreach (string eachLine in csAllLines) {
 			// Each line needs an '='; empty lines are skipped, a '='-less line throws
 			// IndexOutOfRange. Text after a second '=' is dropped.
-			string[] keyValue = eachLine.Split("="[0]);
+			string[] keyValue = eachLine.Split('=');
 			
 			string key = keyValue[0];
 			string value = keyValue[1];
@@ -63,7 +63,7 @@ public class LocalizationPlugin : MonoBehaviour {
 		string[] ctAllLines = ctAllText.Split(new char[] {'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		foreach (string eachLine in ctAllLines) {
-			string[] keyValue = eachLine.Split("="[0]);
+			string[] keyValue = eachLine.Split('=');
 			
 			string key = keyValue[0];
 			string value = keyValue[1];
@@ -75,7 +75,7 @@ public class LocalizationPlugin : MonoBehaviour {
 		string[] japAllLines = japAllText.Split(new char[] {'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		
 		foreach (string eachLine in japAllLines) {
-			string[] keyValue = eachLine.Split("="[0]);
+			string[] keyValue = eachLine.Split('=');
 			
 			string key = keyValue[0];
 			string value = keyValue[1];

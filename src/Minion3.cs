@@ -137,12 +137,12 @@ public class Minion3 : MonoBehaviour {
 		if (minionBullets.Count == 0 || !gameObject.activeSelf || transform.position.y < -screenRightTopPoint.y + 2.0f) {
 		} else {
 			GameObject bullet = (minionBullets[0]) as GameObject;
-			Vector3 bu = new Vector3(transform.position.x, transform.position.y - 0.5f, 0);
+			Vector3 bulletPosition = new Vector3(transform.position.x, transform.position.y - 0.5f, 0);
 			// Must run before the rotation is set, since it updates rotAngular from the spawn
 			// point.
-			findPlayerDirection(bu);
+			findPlayerDirection(bulletPosition);
 			bullet.transform.rotation = Quaternion.Euler(0f,0f,rotAngular);
-			bullet.transform.position = bu;
+			bullet.transform.position = bulletPosition;
 			bullet.transform.SetParent(minionCharger3.transform.parent);
 			bullet.SetActive(true);
 			bullet.GetComponent<BulletGeneral>().bulletSpeed = bulletSpeed;
@@ -156,13 +156,13 @@ public class Minion3 : MonoBehaviour {
 	/// If the player is below, aims at it; once the player is gone, fires straight. When the minion
 	/// is level with or below the player, the last angle is kept.
 	/// </summary>
-	void findPlayerDirection (Vector3 bu) {
+	void findPlayerDirection (Vector3 bulletPosition) {
 		if (PlayerPrefs.GetInt("IS_PLAYER_DESTROY") == 1) {
 			rotAngular = 0f;
 		} else if (transform.position.y > playerPlane.transform.position.y) {
 			//角子弹平射方向矫正
-			float x = (playerPlane.transform.position.x - bu.x);
-			float y = (playerPlane.transform.position.y - bu.y);
+			float x = (playerPlane.transform.position.x - bulletPosition.x);
+			float y = (playerPlane.transform.position.y - bulletPosition.y);
 			// Adding 90 degrees turns the atan2 angle into a Z rotation for a bullet pointing
 			// down; a player straight below gives -90 + 90 = 0.
 			rotAngular = Mathf.Atan2(y,x) * Mathf.Rad2Deg + 90;	

@@ -155,22 +155,22 @@ public class Plane1 : MonoBehaviour {
 
     //朝最后一架敌机的方向瞄准
     void findEnemyDirection() {
-        int enemy1Count = usingEnemy.transform.childCount;
+        int enemyCount = usingEnemy.transform.childCount;
         // With no enemies the rotation is 180°, which matches the +90 offset below for an enemy
         // straight above (atan2 = 90°).
-        if (enemy1Count == 0) {
+        if (enemyCount == 0) {
             rotAngular = 180;
             return;
         }
-        GameObject[] enemyArr = new GameObject[enemy1Count];
-        for (int i = 0; i < enemy1Count; i++) {
+        GameObject[] enemyArr = new GameObject[enemyCount];
+        for (int i = 0; i < enemyCount; i++) {
             enemyArr[i] = usingEnemy.transform.GetChild(i).gameObject;
         }
 
         // The last child is the one aimed at; the copy into enemyArr does not change which enemy
         // is picked.
-        float rotX = enemyArr[enemy1Count-1].transform.position.x - transform.position.x;
-        float rotY = enemyArr[enemy1Count-1].transform.position.y - transform.position.y;
+        float rotX = enemyArr[enemyCount-1].transform.position.x - transform.position.x;
+        float rotY = enemyArr[enemyCount-1].transform.position.y - transform.position.y;
         // Atan2 gives 0° along +x; the +90 turns this into the bullet's z rotation. For an enemy
         // directly to the right it gives 90.
         rotAngular = Mathf.Atan2(rotY, rotX) * Mathf.Rad2Deg + 90;

@@ -119,13 +119,13 @@ public class Player : MonoBehaviour {
 	}
 	
 	//根据吸引的金币和飞机中心来确定吸引方向
-	void findPlayerDirection(Vector3 bu){
+	void findPlayerDirection(Vector3 coinPosition){
 		if(PlayerPrefs.GetInt("IS_PLAYER_DESTROY") == 1){
 			// After death, coins fly straight up instead of toward the plane.
 			coinDirection = new Vector3(0,1,0);
 		}else{
-			float xOffset = transform.position.x - bu.x;
-			float yOffset = transform.position.y - bu.y;
+			float xOffset = transform.position.x - coinPosition.x;
+			float yOffset = transform.position.y - coinPosition.y;
 			coinDirection = new Vector3(xOffset,yOffset,0).normalized;
 		}
 	}
