@@ -121,7 +121,7 @@ public class Boss1 : MonoBehaviour {
                 bossHealth -= planeAttack3;
             }
             // With full health 1000 and 250 left, the red bar scales to 0.25 in x.
-            liveBarRed.transform.localScale = new Vector3(1 * (bossHealth / fullBossHealth), 1, 1);
+            liveBarRed.transform.localScale = new Vector3(bossHealth / fullBossHealth, 1, 1);
             hitParticle.Play();
             if (bossHealth <= 0)
             {

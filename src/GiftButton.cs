@@ -88,7 +88,6 @@ public class GiftButton : MonoBehaviour {
 	/// </summary>
 	private int getNow (){
 		System.DateTime start = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-		int now = (int)(System.DateTime.UtcNow - start).TotalSeconds;
-		return now;
+		return (int)(System.DateTime.UtcNow - start).TotalSeconds;
 	}
 }

@@ -149,8 +149,7 @@ public class ImagePlane3 : MonoBehaviour {
 				// Same symmetric fan, offset by 180 degrees so it faces backwards; each small ball
 				// fires BulletsForAttack2 bullets.
 				bullet.transform.rotation = Quaternion.Euler (0, 0, 180 - (BulletsForAttack2 - 1) * bulletsAngleGap2/2 + i * bulletsAngleGap2);
-				Vector3 here = smallBall[m].transform.position;
-				bullet.transform.position = here;
+				bullet.transform.position = smallBall[m].transform.position;
 				bullet.SetActive(true);
 				bullet.GetComponent<B1>().bSpeed = p3B2Speed2 * speedRatio;
 				bullet.GetComponent<B1>().bDirection = Vector3.down;

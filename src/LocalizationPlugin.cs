@@ -88,9 +88,9 @@ public class LocalizationPlugin : MonoBehaviour {
 	{
 		string appName = LocalizationPlugin.getAppName();
 		
-		string shareString = string.Format(LocalizationPlugin.getLocalString("If you have some advice about {0} , please write here:"), appName);
+		string adviceString = string.Format(LocalizationPlugin.getLocalString("If you have some advice about {0} , please write here:"), appName);
 
-		return shareString;
+		return adviceString;
 	}
 	
 	public static string getShareString (SocialPlatform socialPlatform)

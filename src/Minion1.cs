@@ -90,7 +90,7 @@ public class Minion1 : MonoBehaviour {
 			}
 
 			//缩短小飞机的血条长度			
-			liveBarRed.transform.localScale = new Vector3((1.0f) * (minionHealth/fullMinionHealth), 1.0f, 1.0f);
+			liveBarRed.transform.localScale = new Vector3(minionHealth/fullMinionHealth, 1.0f, 1.0f);
 			//产生子弹被击中的效果
 			hitParticle.Play();
 			// Zero or negative health kills; overkill can make the bar scale above negative before
@@ -117,7 +117,7 @@ public class Minion1 : MonoBehaviour {
 
 	void generateCoins() {
 		// Takes the first pooled coin; an empty shared pool would throw here.
-		GameObject coin = (oneCoins[0]) as GameObject;
+		GameObject coin = oneCoins[0] as GameObject;
 		coin.transform.position = transform.position;
 		coin.transform.SetParent(Coin.transform);
 		coin.SetActive(true);
@@ -129,7 +129,7 @@ public class Minion1 : MonoBehaviour {
 	void BulletsCombo() {
 		// Shots in a burst are spaced 1.5 / bulletSpeed seconds apart; for a speed of 3 that is
 		// 0.5 s.
-		comboTimeGap = 1.5f / (bulletSpeed);
+		comboTimeGap = 1.5f / bulletSpeed;
 		for (int i = 0; i < minionComboN; ++ i) {
 			// Each burst shot restarts its own repeating chain, so up to minionComboN chains can
 			// run at once.
@@ -142,7 +142,7 @@ public class Minion1 : MonoBehaviour {
 		// of the bottom edge.
 		if (minionBullets.Count == 0 || !gameObject.activeSelf || transform.position.y < -screenRightTopPoint.y + 2.0f) {
 		} else {
-			GameObject bullet = (minionBullets[0]) as GameObject;
+			GameObject bullet = minionBullets[0] as GameObject;
 			bullet.transform.position = new Vector3(transform.position.x, transform.position.y - 0.5f, 0);
 			bullet.transform.SetParent(minionCharger1.transform.parent);
 			bullet.SetActive(true);

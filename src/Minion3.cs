@@ -88,7 +88,7 @@ public class Minion3 : MonoBehaviour {
 			}
 			
 			//缩短小飞机的血条长度			
-			liveBarRed.transform.localScale = new Vector3((1.0f) * (minionHealth/fullMinionHealth), 1.0f, 1.0f);
+			liveBarRed.transform.localScale = new Vector3(minionHealth/fullMinionHealth, 1.0f, 1.0f);
 			//产生子弹被击中的效果
 			hitParticle.Play();
 			if(minionHealth <= 0) {
@@ -113,7 +113,7 @@ public class Minion3 : MonoBehaviour {
 	
 	void generateCoins() {
 		// Takes the first pooled coin; an empty shared pool would throw here.
-		GameObject coin = (oneCoins[0]) as GameObject;
+		GameObject coin = oneCoins[0] as GameObject;
 		coin.transform.position = transform.position;
 		coin.transform.SetParent(Coin.transform);
 		coin.SetActive(true);
@@ -124,7 +124,7 @@ public class Minion3 : MonoBehaviour {
 	void BulletsCombo() {
 		// Shots in a burst are spaced 1.5 / bulletSpeed seconds apart; for a speed of 3 that is
 		// 0.5 s.
-		comboTimeGap = 1.5f / (bulletSpeed);
+		comboTimeGap = 1.5f / bulletSpeed;
 		for (int i = 0; i < minionComboN; ++ i) {
 			// Each burst shot restarts its own repeating chain, so several chains can run at once.
 			Invoke("MinionShoot", comboTimeGap * i);
@@ -136,7 +136,7 @@ public class Minion3 : MonoBehaviour {
 		// of the bottom edge.
 		if (minionBullets.Count == 0 || !gameObject.activeSelf || transform.position.y < -screenRightTopPoint.y + 2.0f) {
 		} else {
-			GameObject bullet = (minionBullets[0]) as GameObject;
+			GameObject bullet = minionBullets[0] as GameObject;
 			Vector3 bulletPosition = new Vector3(transform.position.x, transform.position.y - 0.5f, 0);
 			// Must run before the rotation is set, since it updates rotAngular from the spawn
 			// point.

@@ -159,8 +159,7 @@ public class Plane3 : MonoBehaviour {
 				// The 180 offset aims the helper fan downward, and the pool's base direction
 				// points down as well, so together they fire up.
 				bullet.transform.rotation = Quaternion.Euler(0, 0, 180.0f -(BulletsForAttack2-1)*bulletsAngleGap2/2 + j*bulletsAngleGap2);
-				Vector3 thisPos = smallBall[i].transform.position ;
-				bullet.transform.position = thisPos;
+				bullet.transform.position = smallBall[i].transform.position;
 				bullet.transform.parent = planeCharger2.transform.parent;
 				bullet.SetActive(true);
 				bullet.GetComponent<BulletGeneral>().bulletSpeed = planeBulletSpeed2;
