@@ -323,12 +323,12 @@ public class Boss1 : MonoBehaviour {
     {
         bossBullets1 = bossCharger1.GetComponent<BossCharger1>().bossCharger1; // this is the total bullets of boss1
         bossBullets2 = bossCharger2.GetComponent<BossCharger2>().bossCharger2; // this is the total bullets of boss1
-        bossComboN1 = (int)mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.Combo);
-        bossComboN2 = (int)mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.SecondCombo);
-        bossBulletFrequency1 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.AttackTime);
-        bossBulletFrequency2 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.SecondAttackTime);
-        bulletSpeed1 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.BulletSpeed);
-        bulletSpeed2 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.SecondBulletSpeed);
-        bossHealth = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.HP);
+        bossComboN1 = (int)mainGameData.readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.Combo);
+        bossComboN2 = (int)mainGameData.readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.SecondCombo);
+        bossBulletFrequency1 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.AttackTime);
+        bossBulletFrequency2 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.SecondAttackTime);
+        bulletSpeed1 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.BulletSpeed);
+        bulletSpeed2 = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.SecondBulletSpeed);
+        bossHealth = mainGameData.readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.HP);
     }
 }

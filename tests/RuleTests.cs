@@ -55,7 +55,7 @@ public class RuleTests : Play {
 		startGame();
 		find("CurrentMilesText").GetComponent<Text>().text = miles;
 		Assert.Equal(gameData().levelData[(int)LevelAttribute.SpawnTime, stage], gameData().readDataForLevel((int)GameDataFile.LevelInGame, 1, (int)LevelAttribute.SpawnTime));
-		Assert.Equal(gameData().boss1Data[(int)BossAttribute.HP, stage], gameData().readDataForLevel((int)GameDataFile.BossInGame, 1, (int)BossAttribute.HP));
+		Assert.Equal(gameData().boss1Data[(int)BossAttribute.HP, stage], gameData().readDataForLevel((int)GameDataFile.BossInGame, (int)BossInGame.Boss1, (int)BossAttribute.HP));
 	}
 
 	[Fact]
