@@ -6,7 +6,7 @@ public class SharePlugin : MonoBehaviour {
 
 	#if UNITY_IPHONE
 	[DllImport ("__Internal")]
-	private static extern void _share(string iosPath, string message, string appAdress);
+	private static extern void _share(string iosPath, string message, string appAddress);
 	#endif
 
 	public static void shareWithScore(int score)
