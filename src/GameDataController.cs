@@ -211,15 +211,15 @@ public class GameDataController : MonoBehaviour {
         }
         else if(dataFile == (int)GameDataFile.BossInGame)
         {
-            if (kind == 1)
+            if (kind == (int)BossInGame.Boss1)
             {
                 data = boss1Data[attribute, nLevel];
             }
-            else if(kind == 2)
+            else if(kind == (int)BossInGame.Boss2)
             {
                 data = boss2Data[attribute, nLevel];
             }
-            else if(kind == 3)
+            else if(kind == (int)BossInGame.Boss3)
             {
                 data = boss3Data[attribute, nLevel];
             }
